@@ -1,0 +1,170 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Text;
+
+namespace App
+{
+public
+class MciDevice
+{
+	private String class_name;
+
+	[DllImport("winmm.dll", EntryPoint="mciSendString")]
+	private
+	static extern
+	long mciSendString(String command, StringBuilder returnString, int capacity, IntPtr hwndCallback);
+	public long SendCommand(String command, StringBuilder returnString, int capacity, IntPtr hwndCallback)
+	{
+		return mciSendString(command, returnString, capacity, hwndCallback);
+	}
+	private long SendCommand(String command, StringBuilder returnString)
+	{
+		return mciSendString(
+			command, returnString, returnString.Capacity, IntPtr.Zero
+		);
+	}
+	private long SendCommand(String command)
+	{
+		StringBuilder returnString = new StringBuilder(512);
+		return this.SendCommand(command, returnString);
+	}
+	public String Alias
+	{
+		get
+		{
+			return class_name;
+		}
+		set
+		{
+			class_name = no.StringDecoder.StringEntry66()+value+no.StringDecoder.StringEntry66();
+		}
+	}
+	public void SetWindow(IntPtr handle)
+	{
+		if(handle == IntPtr.Zero)
+		{
+			return;
+		}
+		this.SendCommand(
+			no.StringDecoder.Dy()+class_name+no.StringDecoder.DZ()+handle.ToString()
+		);
+	}
+	public void Play()
+	{
+		this.SendCommand(
+			no.StringDecoder.Dz()+class_name
+		);
+	}
+	public void Stop()
+	{
+		this.SendCommand(
+			no.StringDecoder.dA()+class_name
+		);
+	}
+	public void Pause()
+	{
+		this.SendCommand(
+			no.StringDecoder.da()+class_name
+		);
+	}
+	public void Resume()
+	{
+		this.SendCommand(
+			no.StringDecoder.dB()+class_name
+		);
+	}
+	public void Close()
+	{
+		this.SendCommand(
+			no.StringDecoder.db()+class_name
+		);
+	}
+	public void PlayLoop()
+	{
+		this.SendCommand(
+			no.StringDecoder.Dz()+class_name+no.StringDecoder.dC()
+		);
+	}
+	public int Length
+	{
+		get
+		{
+			StringBuilder result = new StringBuilder(512);
+			this.SendCommand(
+				no.StringDecoder.dc()+class_name+no.StringDecoder.dD(), result
+			);
+			if(no.StringDecoder.StringEntry7() == result.ToString())
+			{
+				return 0;
+			}
+			return Convert.ToInt32(result.ToString());
+		}
+	}
+	public int Position
+	{
+		get
+		{
+			StringBuilder result = new StringBuilder(512);
+			this.SendCommand(
+				no.StringDecoder.dc()+class_name+no.StringDecoder.dd(), result
+			);
+			if(no.StringDecoder.StringEntry7() == result.ToString())
+			{
+				return 0;
+			}
+			return Convert.ToInt32(result.ToString());
+		}
+		set
+		{
+			this.SendCommand(
+				no.StringDecoder.dE()+class_name+no.StringDecoder.de()+value.ToString()
+			);
+		}
+	}
+	public String TimeFormat
+	{
+		get
+		{
+			StringBuilder result = new StringBuilder(512);
+			this.SendCommand(
+				no.StringDecoder.dc()+class_name+no.StringDecoder.dF(), result
+			);
+			return result.ToString();
+		}
+		set
+		{
+			this.SendCommand(
+				no.StringDecoder.df()+class_name+no.StringDecoder.StringEntry71()+value
+			);
+		}
+	}
+	public int Speed
+	{
+		get
+		{
+			StringBuilder result = new StringBuilder(512);
+			this.SendCommand(
+				no.StringDecoder.dc()+class_name+no.StringDecoder.dG(), result
+			);
+			return Convert.ToInt32(result.ToString());
+		}
+		set
+		{
+			this.SendCommand(
+				no.StringDecoder.df()+class_name+no.StringDecoder.dg()+value.ToString()
+			);
+		}
+	}
+	public String Mode
+	{
+		get
+		{
+			StringBuilder result = new StringBuilder(512);
+			this.SendCommand(
+				no.StringDecoder.dc()+class_name+no.StringDecoder.dH(), result
+			);
+			return result.ToString();
+		}
+	}
+}
+}
