@@ -34,6 +34,23 @@ namespace PellaNia.Properties {
                 resourceCulture = value;
             }
         }
+        
+        internal static global::System.Drawing.Bitmap ExitButton {
+            get {
+                return GetBitmap("ExitButton");
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap Icon {
+            get {
+                return GetBitmap("Icon");
+            }
+        }
+        
+        private static global::System.Drawing.Bitmap GetBitmap(string name) {
+            byte[] data = global::System.Convert.FromBase64String(ResourceManager.GetString(name, resourceCulture));
+            return new global::System.Drawing.Bitmap(new global::System.IO.MemoryStream(data));
+        }
     }
 }
 #pragma warning restore 1591
