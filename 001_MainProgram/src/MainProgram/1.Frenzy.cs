@@ -363,7 +363,7 @@ namespace MainProgram
         private static void LazyBinding(String title)
         {
             Trace.WriteLine("進入LazyBinding(" + title + ")");
-            IxvaLix.G.s_同意授權 = s_同意授權;
+            IxvaLix.Session.s_同意授權 = s_同意授權;
             IxvaLix.WFMain.s_版本 = title;
             for (int t = 0; t < 5; t++)
             {

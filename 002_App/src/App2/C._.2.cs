@@ -22,10 +22,10 @@ class AppForms : App.DockContentBase
 	public override
 	void OnLinkOpened(String tag, String text, String key)
 	{
-		String lang = Workspace.PathHelper.A(no.StringDecoder.StringEntry270());
+		String lang = session.m_att[no.StringDecoder.StringEntry270()];
 		if(lang != no.StringDecoder.StringEntry7())
 		{
-			App.FileHelper.WriteText(Workspace.B(no.StringDecoder.StringEntry271()).A(), tag + no.StringDecoder.StringEntry19() + text + lang, no.StringDecoder.StringEntry7(), key);
+			App.FileHelper.WriteText(session.GetNodeByKey(no.StringDecoder.StringEntry271()).p_value, tag + no.StringDecoder.StringEntry19() + text + lang, no.StringDecoder.StringEntry7(), key);
 		}
 	}
 	protected override

@@ -166,7 +166,7 @@ namespace IxvaLix {
             FileHelper.DeleteFile(下載目錄下的設定檔);
 
             File.Copy(本地目錄下的設定檔, 下載目錄下的設定檔);
-            Session.ServerSettings.MatchAt(下載目錄下的設定檔, EnsureDataPath(""));
+            Session.ServerSettings.Open(下載目錄下的設定檔, EnsureDataPath(""));
             Globals.Initialize();
             string 軟網 = GetCurrentMode();
             if (軟網 == "網路") {
@@ -291,7 +291,7 @@ namespace IxvaLix {
             int 與網站連接數 = 任務陣列[0].IndexOf(":");
             String s_與網站連接 = 任務陣列[0].Substring(與網站連接數 + 1);
 
-            String s_與題庫連接 = (String)ServerSettings.ProfileSetting1;
+            String s_與題庫連接 = (String)ServerSettings.p_伺服主站;
             s_與題庫連接 = s_與題庫連接.Replace("http://", "").Replace("https://", "");
 
             if (GetCurrentMode() == "網路" && !s_與題庫連接.Contains(s_與網站連接)) {
@@ -319,8 +319,8 @@ namespace IxvaLix {
 
             string 試題內容 = Globals.LoadQuestion(ItemId);
             AppSettings 試題 = new AppSettings();
-            試題.MatchAt(試題內容, false);
-            string 限網設定 = 試題.Setting42.Content();
+            試題.Parse(試題內容, false);
+            string 限網設定 = 試題.Setting42.Value;
             if (限網設定.Trim() != "") {
                 bool 符合 = false;
                 string[] 限網陣列 = 限網設定.Split('|');
@@ -632,7 +632,7 @@ namespace IxvaLix {
         }
 
         public static string GetCurrentMode() {
-            return (string)Session.ServerSettings.ProfileSetting4;
+            return (string)Session.ServerSettings.p_軟體型態;
         }
 
         public static string ToFullPath(string 目錄) {
