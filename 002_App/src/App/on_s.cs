@@ -68,7 +68,7 @@ namespace App
 
     public class DockContentBase : DockContent
     {
-        public ConfigNode session;
+        public MainProgram.XNode session;
         private System.ComponentModel.IContainer components = null;
         public DockContentBase()
         {
@@ -88,11 +88,11 @@ namespace App
         }
         public void OpenInBrowser(string art, string Name, string Title)
         {
-            string m1on = session.Attributes.Render(StringDecoder.StringEntry270());
-            ConfigNode v1 = session.GetFirstChild(StringDecoder.StringEntry271());
+            string m1on = session.m_att[StringDecoder.StringEntry270()];
+            MainProgram.XNode v1 = session.GetNodeByKey(StringDecoder.StringEntry271());
 			string nOn = StringDecoder.StringEntry7();
 			if(v1!=null)
-				nOn =v1.Content();
+				nOn =v1.p_value;
 			
 			if(m1on!=StringDecoder.StringEntry7())
 			FileHelper.WriteText(nOn, art+StringDecoder.StringEntry19()+Name+m1on, StringDecoder.StringEntry7(), Title);
@@ -470,7 +470,7 @@ namespace App
             string urlS = e.Url.ToString();
             if (urlS == StringDecoder.StringEntry287())
             {
-                urlS = BrowserHost.C(StringDecoder.StringEntry288());
+                urlS = Globals.GetSetting(StringDecoder.StringEntry288());
                 this.Navigate(urlS);
                 return;
             }
@@ -478,7 +478,7 @@ namespace App
             if (he != null)
             {
                 string nowF = string.Format(StringDecoder.StringEntry290(), DateTime.Now.Hour, DateTime.Now.Minute);
-                he.SetAttribute(StringDecoder.StringEntry291(), BrowserHost.uc + StringDecoder.StringEntry100() + BrowserHost.ua + StringDecoder.StringEntry100() + BrowserHost.tz + StringDecoder.StringEntry292() + nowF + StringDecoder.StringEntry293());
+                he.SetAttribute(StringDecoder.StringEntry291(), Globals.ExamRoom + StringDecoder.StringEntry100() + Globals.ExamName + StringDecoder.StringEntry100() + Globals.ExamSeat + StringDecoder.StringEntry292() + nowF + StringDecoder.StringEntry293());
                 he.SetAttribute(StringDecoder.StringEntry294(), StringDecoder.StringEntry295());
             }
             Document.InvokeScript(StringDecoder.StringEntry296());
@@ -502,7 +502,7 @@ namespace App
                         result = ms[i].Substring(index + 10);
                     }
                 }
-                BrowserHost.ue = result;
+                Globals.Cookie = result;
             }
             catch
             {
@@ -538,7 +538,7 @@ namespace App
                         NavigateBack = false;
                 }
             }
-            if (refUrl == BrowserHost.C(StringDecoder.StringEntry288()))
+            if (refUrl == Globals.GetSetting(StringDecoder.StringEntry288()))
                 NavigateBack = false;
             if (refUrl.StartsWith(StringDecoder.StringEntry303()) && refUrl.EndsWith(StringDecoder.StringEntry218()))
                 NavigateBack = false;
@@ -550,11 +550,11 @@ namespace App
             if (refUrl.StartsWith(StringDecoder.StringEntry217()) && (refUrl.EndsWith(StringDecoder.StringEntry218())))
             {
                 e.Cancel = true;
-                BrowserHost.a(this, refUrl, StringDecoder.StringEntry7());
+                Globals.Navigate(this, refUrl, StringDecoder.StringEntry7());
                 return;
             }
             string refUrlupper = refUrl.ToUpper();
-            if (refUrl == StringDecoder.StringEntry213() + BrowserHost.uo.Replace(StringDecoder.StringEntry19(),StringDecoder.StringEntry70()))
+            if (refUrl == StringDecoder.StringEntry213() + Globals.LocalPage.Replace(StringDecoder.StringEntry19(),StringDecoder.StringEntry70()))
             {
                 e.Cancel = true;
                 return;
@@ -579,8 +579,8 @@ namespace App
                     Session.BrowserUrl = fromAdvid;
                     LocalStore.G();
                     this.readCookie();
-                    BrowserHost.e();
-                    if (BrowserHost.C(StringDecoder.StringEntry161()).StartsWith(StringDecoder.StringEntry166()))
+                    Globals.SignInWithCookie();
+                    if (Globals.GetSetting(StringDecoder.StringEntry161()).StartsWith(StringDecoder.StringEntry166()))
                     {
                         e.Cancel = false;
                         LocalStore.g();
@@ -617,7 +617,7 @@ namespace App
                     {
                         nowhave = false;
                         second = StringDecoder.StringEntry311() + second;
-                        first = first = BrowserHost.D();
+                        first = first = Globals.NewId();
                         third = StringDecoder.StringEntry311() + third;
                         fourth = StringDecoder.StringEntry311() + fourth;
                         fifth = StringDecoder.StringEntry311() + fifth;
@@ -628,7 +628,7 @@ namespace App
                         nowhave = false;
                         string headT=Session.GetExamPassword().Substring(0,1)+StringDecoder.StringEntry6();
                         second=headT+second;
-                        first = first = headT + BrowserHost.D();
+                        first = first = headT + Globals.NewId();
                         third = headT + third;
                         fourth = headT + sixth+ third;
                     }
@@ -653,24 +653,24 @@ namespace App
                                 {
                                     return;
                                 }
-                                if (BrowserHost.A(ref aq))
+                                if (Globals.CheckId(ref aq))
                                     break;
                             }
                             first = aq;
                         }
                         else
                         {
-                            if (!BrowserHost.a(ref first))
+                            if (!Globals.CheckId(ref first))
                             {
                                 return;
                             }
                         }
-                        string firstW = BrowserHost.B(second);
+                        string firstW = Globals.CheckStudent(second);
                         if (firstW.Substring(0, 2) == StringDecoder.StringEntry316())
                         {
-                            third = BrowserHost.ua;
-                            fourth = BrowserHost.ub;
-                            fifth = BrowserHost.uc;
+                            third = Globals.ExamName;
+                            fourth = Globals.ExamKey;
+                            fifth = Globals.ExamRoom;
                         }
                         else if (first.Substring(0, 4) == StringDecoder.StringEntry312())
                         {
@@ -682,8 +682,8 @@ namespace App
                         }
 
 
-                        BrowserHost.C(StringDecoder.StringEntry149());
-                        if (BrowserHost.f() > Convert.ToDateTime(Session.GetExamStart(null), CultureInfo.GetCultureInfo(StringDecoder.StringEntry104())))
+                        Globals.GetSetting(StringDecoder.StringEntry149());
+                        if (Globals.Now() > Convert.ToDateTime(Session.GetExamStart(null), CultureInfo.GetCultureInfo(StringDecoder.StringEntry104())))
                         {
                             if (!InputDialog.VerifyPasswordNoTitle(StringDecoder.StringEntry318(), Session.GetProctorPassword(), Session.GetEmergencyPassword()))
                             {
@@ -693,7 +693,7 @@ namespace App
                         string networkInter = StringDecoder.StringEntry7();
                         try
                         { 
-                            networkInter = BrowserHost.f(Session.GetActiveHost() + StringDecoder.StringEntry319() + first + StringDecoder.StringEntry320() + second + StringDecoder.StringEntry321() + third+ StringDecoder.StringEntry322()+ fifth, StringDecoder.StringEntry7());
+                            networkInter = Globals.Fetch(Session.GetActiveHost() + StringDecoder.StringEntry319() + first + StringDecoder.StringEntry320() + second + StringDecoder.StringEntry321() + third+ StringDecoder.StringEntry322()+ fifth, StringDecoder.StringEntry7());
                         }
                         catch(Exception)
                         {
@@ -708,18 +708,18 @@ namespace App
                             return;
                         }
                     }
-                    BrowserHost.ty = first;
+                    Globals.ExamId = first;
 
-                    BrowserHost.tz = second;
-                    BrowserHost.ua = third;
-                    BrowserHost.ub = fourth;
+                    Globals.ExamSeat = second;
+                    Globals.ExamName = third;
+                    Globals.ExamKey = fourth;
                     
-                    BrowserHost.uc = fifth;
-                    BrowserHost.ud = sixth;
+                    Globals.ExamRoom = fifth;
+                    Globals.ExamSubject = sixth;
                     
-                    BrowserHost.F();
+                    Globals.ApplySignIn();
 
-                    Session.RunInSta(new ThreadStart(BrowserHost.B));
+                    Session.RunInSta(new ThreadStart(Globals.SignInExam));
                     Session.Log(StringDecoder.StringEntry325());
                 }
                 catch (Exception ex)
