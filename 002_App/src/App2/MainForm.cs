@@ -95,7 +95,7 @@ namespace App2
 
 			if ( ! this.DesignMode )
 			{
-				AppRegistry.LoadKey ();
+				DesktopManager.LoadKey ();
 			}
 
 			if ( Session.GetCurrentMode ()  != StringDecoder.StringEntry169 ())
@@ -223,7 +223,7 @@ namespace App2
 
 
 
-			ClientContext.LoadPage ( Session.StatusDisplay.Browser, Session.BrowserUrl, StringDecoder.StringEntry7 ());
+			Globals.Navigate ( Session.StatusDisplay.Browser, Session.BrowserUrl, StringDecoder.StringEntry7 ());
 		}
 		private void Browser_DocumentCompleted ( object 	 sender , System.Windows.Forms.WebBrowserDocumentCompletedEventArgs 	 e )
 		{
@@ -231,9 +231,9 @@ namespace App2
 
 
 			//一度データを読み込む
-			Session.StatusText  = ClientContext.FetchStatusText ( Session.BrowserUrl, StringDecoder.StringEntry7 ());
+			Session.StatusText  = Globals.FetchStatusText ( Session.BrowserUrl, StringDecoder.StringEntry7 ());
 
-			Session.LastUrl  = ClientContext.FetchLastUrl ( Session.BrowserUrl, StringDecoder.StringEntry7 ());
+			Session.LastUrl  = Globals.FetchLastUrl ( Session.BrowserUrl, StringDecoder.StringEntry7 ());
 
 
 			//転送内容を設定
@@ -246,11 +246,11 @@ namespace App2
 		}
 		private void FetchStatusText ()
 		{
-			Session.StatusText  = ClientContext.FetchStatusText ( Session.BrowserUrl, StringDecoder.StringEntry7 ());
+			Session.StatusText  = Globals.FetchStatusText ( Session.BrowserUrl, StringDecoder.StringEntry7 ());
 		}
 		private void FetchLastUrl ()
 		{
-			Session.LastUrl  = ClientContext.FetchLastUrl ( Session.BrowserUrl, StringDecoder.StringEntry7 ());
+			Session.LastUrl  = Globals.FetchLastUrl ( Session.BrowserUrl, StringDecoder.StringEntry7 ());
 		}
 
 
@@ -259,7 +259,7 @@ namespace App2
 		{
 			try
 			{
-				AppRegistry.CloseAll ();
+				DesktopManager.CloseAll ();
 
 			}
 			catch ( System.Exception ex )
@@ -271,7 +271,7 @@ namespace App2
 		{
 			try
 			{
-				string notice =ClientContext.GetNotice ();
+				string notice =Globals.GetNotice ();
 
 
 				if ( notice  != StringDecoder.StringEntry7 () && this.lastNotice  != StringDecoder.StringEntry7 () && this.lastNotice  != notice )
@@ -313,7 +313,7 @@ namespace App2
 
 
 				string startText =Session.GetExamStart ( null );
-				bool fixedMode =ClientContext.GetSetting ( StringDecoder.StringEntry1270 ()) == StringDecoder.StringEntry429 ();
+				bool fixedMode =Globals.GetSetting ( StringDecoder.StringEntry1270 ()) == StringDecoder.StringEntry429 ();
 
 
 				if ( startText == StringDecoder.StringEntry7 ())
@@ -340,11 +340,11 @@ namespace App2
 					System.DateTime beforeStart =start.AddMinutes (-10 );
 
 
-					if ( ClientContext.Now () < beforeStart )
+					if ( Globals.Now () < beforeStart )
 					{
 						Session.LastUrl  = StringDecoder.StringEntry7 ();
 
-						if ( ClientContext.UserId == StringDecoder.StringEntry7 ())
+						if ( Globals.UserId == StringDecoder.StringEntry7 ())
 						{
 							Session.StatusText  = StringDecoder.StringEntry7 ();
 						}
@@ -356,7 +356,7 @@ namespace App2
 							}
 						}
 					}
-					else if ( ClientContext.Now () < start )
+					else if ( Globals.Now () < start )
 					{
 						Session.LastUrl  = StringDecoder.StringEntry7 ();
 						Session.StatusText  = StringDecoder.StringEntry7 ();
@@ -379,9 +379,9 @@ namespace App2
 
 				string loginText =StringDecoder.StringEntry7 ();
 
-				if ( ClientContext.SessionKey  != StringDecoder.StringEntry7 ())
+				if ( Globals.SessionKey  != StringDecoder.StringEntry7 ())
 				{
-					loginText  = StringDecoder.StringEntry1271 () + ClientContext.UserId + StringDecoder.StringEntry1272 () + ClientContext.UserName + StringDecoder.StringEntry1273 () + ClientContext.SessionKey + StringDecoder.StringEntry1274 () + ClientContext.GetToken () + StringDecoder.StringEntry1275 ();
+					loginText  = StringDecoder.StringEntry1271 () + Globals.UserId + StringDecoder.StringEntry1272 () + Globals.UserName + StringDecoder.StringEntry1273 () + Globals.SessionKey + StringDecoder.StringEntry1274 () + Globals.GetToken () + StringDecoder.StringEntry1275 ();
 				}
 
 
@@ -403,7 +403,7 @@ namespace App2
 				{
 					string url =Session.LastUrl;
 
-					if ( ClientContext.SessionKey == StringDecoder.StringEntry7 ())
+					if ( Globals.SessionKey == StringDecoder.StringEntry7 ())
 					{
 						url  = StringDecoder.StringEntry1283 ();
 					}
@@ -418,11 +418,11 @@ namespace App2
 					this.sentValues [StringDecoder.StringEntry1285 ()]  = loginText;
 				}
 
-				if ( ClientContext.UserId  != ( string ) this.sentValues [StringDecoder.StringEntry120 ()])
+				if ( Globals.UserId  != ( string ) this.sentValues [StringDecoder.StringEntry120 ()])
 				{
 					string scriptName =StringDecoder.StringEntry1287 ();
-					this.sentValues [StringDecoder.StringEntry120 ()]  = ClientContext.UserId;
-					this.InvokePageScript ( scriptName, ClientContext.UserId, StringDecoder.StringEntry67 ());
+					this.sentValues [StringDecoder.StringEntry120 ()]  = Globals.UserId;
+					this.InvokePageScript ( scriptName, Globals.UserId, StringDecoder.StringEntry67 ());
 				}
 			}
 			catch
@@ -478,7 +478,7 @@ namespace App2
 			try
 			{
 
-				this.clockLabel.Text  = this.FormatLong ( ClientContext.Now ());
+				this.clockLabel.Text  = this.FormatLong ( Globals.Now ());
 
 
 					string startText =Session.GetExamStart ( null );
@@ -503,12 +503,12 @@ namespace App2
 				System.DateTime start =Convert.ToDateTime ( startText, System.Globalization.CultureInfo.GetCultureInfo ( StringDecoder.StringEntry104 ()));
 				this.startTimeLabel.Text  = this.FormatShort ( start );
 
-				System.TimeSpan remaining =start - ClientContext.Now ();
+				System.TimeSpan remaining =start - Globals.Now ();
 
 				System.DateTime end =Convert.ToDateTime ( endText, System.Globalization.CultureInfo.GetCultureInfo ( StringDecoder.StringEntry104 ()));
 				this.endTimeLabel.Text  = this.FormatShort ( end );
 
-				System.TimeSpan elapsed =end - ClientContext.Now ();
+				System.TimeSpan elapsed =end - Globals.Now ();
 
 
 
@@ -566,7 +566,7 @@ namespace App2
 
 		private void LinkMenuItem_Click ( object 	 sender , System.EventArgs e )
 		{
-			string target =ClientContext.GetSetting ( StringDecoder.StringEntry1293 ());
+			string target =Globals.GetSetting ( StringDecoder.StringEntry1293 ());
 
 			if ( target != StringDecoder.StringEntry7 ())
 			{
@@ -575,30 +575,30 @@ namespace App2
 		}
 		private void ExitMenuItem_Click ( object 	 sender , System.EventArgs e )
 		{
-			string mode =ClientContext.GetSetting ( StringDecoder.StringEntry167 ());
+			string mode =Globals.GetSetting ( StringDecoder.StringEntry167 ());
 
 			if ( mode ==StringDecoder.StringEntry169 ())
 			{
 				if ( System.Windows.Forms.MessageBox.Show ( StringDecoder.StringEntry1296 (), StringDecoder.StringEntry1297 (), System.Windows.Forms.MessageBoxButtons.YesNo ) == System.Windows.Forms.DialogResult.Yes )
 				{
-					AppRegistry.CloseAll ();
-					AppRegistry.Exit ();
+					DesktopManager.CloseAll ();
+					DesktopManager.Exit ();
 
-					System.Diagnostics.Process.Start ( ClientContext.GetSetting ( StringDecoder.StringEntry1293 ()));
+					System.Diagnostics.Process.Start ( Globals.GetSetting ( StringDecoder.StringEntry1293 ()));
 				}
 				return ;
 			}
 
 			if ( mode !=StringDecoder.StringEntry1294 () && mode !=StringDecoder.StringEntry1295 () && mode !=StringDecoder.StringEntry168 ())
 			{
-				AppRegistry.Exit ();
+				DesktopManager.Exit ();
 				return ;
 			}
 
 			if ( System.Windows.Forms.MessageBox.Show ( StringDecoder.StringEntry1298 (), StringDecoder.StringEntry1297 (), System.Windows.Forms.MessageBoxButtons.YesNo ) == System.Windows.Forms.DialogResult.Yes )
 			{
-				AppRegistry.CloseAll ();
-				AppRegistry.Exit ();
+				DesktopManager.CloseAll ();
+				DesktopManager.Exit ();
 			}
 		}
 
@@ -641,7 +641,7 @@ namespace App2
 				else
 			if ( mode ==StringDecoder.StringEntry175 ())
 			{
-				return Session.ServerSettings.Share.GetPath ();
+				return Session.ServerSettings.Share.Value;
 			}
 				else
 			{
@@ -676,7 +676,7 @@ namespace App2
 		{
 			if ( this.CanCreateShortcut ())
 			{
-				BrowserForm.Launch ( StringDecoder.StringEntry1306 (), this.GetShareRoot () + StringDecoder.StringEntry1307 () + FileHelper.HashText ( ClientContext.UserId ), Session.GetActiveHost ());
+				BrowserForm.Launch ( StringDecoder.StringEntry1306 (), this.GetShareRoot () + StringDecoder.StringEntry1307 () + FileHelper.HashText ( Globals.UserId ), Session.GetActiveHost ());
 			}
 
 		}
@@ -716,20 +716,20 @@ namespace App2
 
 		private void LoginMenuItem1_Click ( object 	 sender , System.EventArgs e )
 		{
-			string target =ClientContext.GetSetting ( StringDecoder.StringEntry1321 ());
+			string target =Globals.GetSetting ( StringDecoder.StringEntry1321 ());
 			BrowserForm.Launch ( StringDecoder.StringEntry1321 (), target, StringDecoder.StringEntry7 ());
 		}
 		private void LoginMenuItem2_Click ( object 	 sender , System.EventArgs e )
 		{
 			string id =System.Guid.NewGuid ().ToString ();
-			string target =ClientContext.GetSetting ( StringDecoder.StringEntry288 ());
+			string target =Globals.GetSetting ( StringDecoder.StringEntry288 ());
 			BrowserForm.Launch ( StringDecoder.StringEntry288 (), target + StringDecoder.StringEntry29 () + id, target );
 		}
 
 
 		private void ProtectedShortcutMenuItem_Click ( object 	 sender , System.EventArgs e )
 		{
-			if ( ClientContext.SessionKey ==StringDecoder.StringEntry7 ())
+			if ( Globals.SessionKey ==StringDecoder.StringEntry7 ())
 			{
 				Session.ShowMessage ( StringDecoder.StringEntry1322 ());
 				return ;
@@ -748,7 +748,7 @@ namespace App2
 
 		private void HideAllWindows ()
 		{
-			foreach ( object item in AppRegistry.GetWindows ())
+			foreach ( object item in DesktopManager.GetWindows ())
 			{
 				CodingForm window =( CodingForm ) item;
 
@@ -792,7 +792,7 @@ namespace App2
 
 
 
-			foreach ( object entry in AppRegistry.GetWindows ())
+			foreach ( object entry in DesktopManager.GetWindows ())
 			{
 				// アプリケーションを登録する
 				try
@@ -852,7 +852,7 @@ namespace App2
 
 		private void RunModeClearMenuItem_Click ( object 	 sender , System.EventArgs e )
 		{
-			ClientContext.RunMode = StringDecoder.StringEntry7 ();
+			Globals.RunMode = StringDecoder.StringEntry7 ();
 			Session.ShowStatus ();
 		}
 		private void RunModeAMenuItem_Click ( object 	 sender , System.EventArgs e )
@@ -862,7 +862,7 @@ namespace App2
 				return ;
 			}
 
-			ClientContext.RunMode = StringDecoder.StringEntry1205 ();
+			Globals.RunMode = StringDecoder.StringEntry1205 ();
 			Session.ShowStatus ();
 
 
@@ -874,7 +874,7 @@ namespace App2
 				return ;
 			}
 
-			ClientContext.RunMode  = StringDecoder.StringEntry1206 ();
+			Globals.RunMode  = StringDecoder.StringEntry1206 ();
 
 			Session.ShowStatus ();
 
@@ -887,7 +887,7 @@ namespace App2
 				return ;
 			}
 
-			ClientContext.RunMode = StringDecoder.StringEntry1207 ();
+			Globals.RunMode = StringDecoder.StringEntry1207 ();
 			Session.ShowStatus ();
 
 
@@ -899,7 +899,7 @@ namespace App2
 				return ;
 			}
 
-			ClientContext.RunMode  = StringDecoder.StringEntry1208 ();
+			Globals.RunMode  = StringDecoder.StringEntry1208 ();
 
 			Session.ShowStatus ();
 
@@ -912,7 +912,7 @@ namespace App2
 				return ;
 			}
 
-			ClientContext.RunMode  = StringDecoder.StringEntry1209 ();
+			Globals.RunMode  = StringDecoder.StringEntry1209 ();
 
 			Session.ShowStatus ();
 
