@@ -165,5 +165,45 @@ namespace PellaNia.Tests
 			Session.SetActiveHost("");
 			main.Close();
 		}
+
+		[Fact]
+		public void TheBrowserSignsInTheSixFieldExamLinkAndRoutesCodingLinks()
+		{
+			using (Site site = new Site())
+			{
+				Run.Session(site.Url, "直連主機", site.Url);
+				App.FindableWebBrowser browser = new App.FindableWebBrowser();
+				Action<string> navigate = url => Run.Call(typeof(App.FindableWebBrowser), "this__Navigating", browser, browser, new WebBrowserNavigatingEventArgs(new Uri(url), ""));
+				using (Dialogs dialogs = new Dialogs("ok"))
+				{
+					navigate("exm:S001,S001");
+					Assert.Equal("考試登入資料必須有六欄。", dialogs.Seen.Single());
+				}
+				using (Dialogs dialogs = new Dialogs("wrong"))
+				{
+					navigate("exm:s001,s001,wang,k,r1,c");
+					Assert.Equal(new[] { "考試已開始，請輸入監考密碼", "密碼錯誤！" }, dialogs.Seen);
+				}
+				Assert.Equal("", Globals.UserId);
+				using (Dialogs dialogs = new Dialogs("proctor"))
+				{
+					navigate("exm:s001,s001,wang,k,r1,c");
+				}
+				Assert.Equal("S001", Globals.UserId);
+				for (int i = 0; i < 100 && Globals.SessionKey == ""; i++)
+				{
+					Thread.Sleep(50);
+				}
+				Assert.Equal(32, Globals.SessionKey.Length);
+				Session.s_同意授權 = false;
+				Session.MainWindow = new WFMain();
+				using (Dialogs dialogs = new Dialogs("ok"))
+				{
+					navigate("coding:" + site.Url.Substring(7) + "/2/12/S001");
+					Assert.Equal("請先同意授權後使用!", dialogs.Seen.Single());
+				}
+				Session.MainWindow.Close();
+			}
+		}
 	}
 }
