@@ -148,9 +148,9 @@ namespace PellaNia.Tests
 		}
 
 		[Fact]
-		public void ShortcutsAreRefusedWithoutAHostInNetworkMode()
+		public void ShortcutsAreRefusedWithoutAHostInExamMode()
 		{
-			WFMain main = Start("http://127.0.0.1:" + Site.FreePort());
+			WFMain main = Start("http://127.0.0.1:" + Site.FreePort(), "軟體型態", "檢定", "廣播埠", Site.BeaconPort);
 			int before = Application.OpenForms.Count;
 			using (Dialogs dialogs = new Dialogs("ok"))
 			{

@@ -13,8 +13,7 @@ namespace PellaNia.Tests
 		[Fact]
 		public void AListeningClientInExamModeTakesTheProctorHost()
 		{
-			string port = Site.FreePort().ToString();
-			Run.Session("http://127.0.0.1:1", "軟體型態", "檢定", "廣播埠", port);
+			Run.Session("http://127.0.0.1:1", "軟體型態", "檢定", "廣播埠", Site.BeaconPort);
 			Session.StatusDisplay = new App2.MainForm();
 			NetworkBeacon proctor = new NetworkBeacon { StatusMessage = "http://127.0.0.1:9", BroadcastAddress = "127.0.0.1" };
 			proctor.SetBroadcasting(true);

@@ -16,6 +16,8 @@ namespace PellaNia.Tests
 	public class Site : IDisposable
 	{
 		public readonly int Port = FreePort();
+		/// <summary>檢定模式收聽監考機的埠（收聽只開一次，各測試共用）</summary>
+		public static readonly string BeaconPort = FreePort().ToString();
 		public readonly string Root;
 		private readonly Process server;
 

@@ -48,9 +48,9 @@ class StringDecoder
 	public static string StringEntry161() { return "登入模式"; }
 	public static string StringEntry166() { return "自動"; }
 	public static string StringEntry167() { return "軟體型態"; }
-	public static string StringEntry168() { return "檢定"; }
-	public static string StringEntry169() { return "網路"; }
-	public static string StringEntry175() { return "單機"; }
+	public static string StringEntry168() { return "單機"; }
+	public static string StringEntry169() { return "檢定"; }
+	public static string StringEntry175() { return "網路"; }
 	public static string StringEntry213() { return "file:///"; }
 	public static string StringEntry217() { return "http://"; }
 	public static string StringEntry218() { return ".php"; }
