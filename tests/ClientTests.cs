@@ -66,7 +66,7 @@ namespace PellaNia.Tests
 		}
 
 		[Fact]
-		public void TheLauncherConsentReachesTheCodingLink()
+		public void TheLauncherConsentReachesTheClient()
 		{
 			Run.NewFolder("http://127.0.0.1:1");
 			Session.ServerSettings = new ProfileSettings();

@@ -28,17 +28,4 @@ namespace IxvaLix {
             return FileHelper.ReadTextWithEncoding(紀錄檔(), "UTF-8", "");
         }
     }
-
-    public class FeatureFlags {
-        public static FeatureFlags AutoFill = new FeatureFlags("連結編輯");
-        private string 鍵;
-
-        public FeatureFlags(string 鍵) {
-            this.鍵 = 鍵;
-        }
-
-        public bool E() {
-            return Globals.GetSetting(鍵) == "是";
-        }
-    }
 }
