@@ -13,7 +13,7 @@ namespace PellaNia.Tests
 	public class ClientTests
 	{
 		[Fact]
-		public void ServerClockQuestionAndNoticeComeFromTheSite()
+		public void ServerClockAndQuestionComeFromTheSite()
 		{
 			using (Site site = new Site("--clock-offset 90"))
 			{
@@ -24,7 +24,29 @@ namespace PellaNia.Tests
 				AppSettings q = new AppSettings();
 				q.Parse(Globals.LoadQuestion("12"), false);
 				Assert.Equal("A+B 問題", (string)q.Setting01);
-				Assert.Equal(System.IO.File.ReadAllText(site.Root + "/notice.txt").Trim(), Globals.GetNotice());
+			}
+		}
+
+		[Fact]
+		public void TheMainFormShowsEachNewNoticeFromTheSiteOnce()
+		{
+			string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pellania-site-" + Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(root);
+			using (Site site = new Site("", root))
+			{
+				WFMain main = Start(site.Url);
+				Action tick = () => Run.Call(typeof(MainForm), "NoticeTimer_Tick", Session.StatusDisplay, null, EventArgs.Empty);
+				using (Dialogs dialogs = new Dialogs("ok", "ok"))
+				{
+					tick();
+					System.IO.File.WriteAllText(root + "/notice.txt", "明天停機");
+					tick();
+					tick();
+					System.IO.File.WriteAllText(root + "/notice.txt", "改為後天停機");
+					tick();
+					Assert.Equal(new[] { "明天停機", "改為後天停機" }, dialogs.Seen);
+				}
+				main.Close();
 			}
 		}
 

@@ -274,7 +274,7 @@ namespace App2
 				string notice =Globals.GetNotice ();
 
 
-				if ( notice  != StringDecoder.StringEntry7 () && this.lastNotice  != StringDecoder.StringEntry7 () && this.lastNotice  != notice )
+				if ( notice  != StringDecoder.StringEntry7 () && this.lastNotice  != notice )
 				{
 					this.lastNotice  = notice;
 					this.HideAllWindows ();
