@@ -33,17 +33,17 @@ namespace PellaNia.Tests
 		{
 			CProcess p = new CProcess();
 			p.StartInfo.FileName = "sh";
-			p.StartInfo.Arguments = "-c \"cat; echo oops 1>&2\"";
+			p.StartInfo.Arguments = "-c \"cat; echo oops 1>&2; sleep 0.5; echo over\"";
 			p.m_stdout_limit = 3;
 			p.Start();
-			p.ThreadReadStdinStart("line1\nline2\nline3\n");
+			p.ThreadReadStdinStart("a\nb\n");
 			Assert.True(p.WaitForExit(10000));
 			for (int i = 0; i < 100 && !(p.mok_stdout && p.mok_stderr); i++)
 			{
 				Thread.Sleep(20);
 			}
-			Assert.Equal("line1", p.m_stdout.ToString());
-			Assert.Equal("oops", p.m_stderr.ToString());
+			Assert.Equal("a\nb\n", p.m_stdout.ToString());
+			Assert.Equal("oops\n", p.m_stderr.ToString());
 			Assert.True(p.m_超出 > 0);
 		}
 
