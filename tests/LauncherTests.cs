@@ -94,30 +94,50 @@ namespace PellaNia.Tests
 		}
 
 		[Fact]
-		public void VersionCheckDownloadsAndUnpacksANewPackage()
+		public void VersionCheckDownloadsAndUnpacksANewPackageOnlyFromAnHttpsSite()
 		{
 			Run.NewFolder("http://127.0.0.1:1");
 			string root = Path.Combine(Path.GetTempPath(), "pellania-site-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Path.Combine(root, "pack"));
 			File.WriteAllText(Path.Combine(root, "pack", "cpk-readme.txt"), "new package " + Guid.NewGuid());
 			Obsato.ArchivePack("a -r \"" + root + "\\PellaNia.cpk\" *.*", Path.Combine(root, "pack"));
-			using (Site site = new Site("", root))
+			// 程式旁的 .cpk 即執行目錄中的 .cpk
+			string bin = Path.GetDirectoryName(typeof(Frenzy).Module.FullyQualifiedName);
+			File.Delete(Path.Combine(bin, "PellaNia.cpk"));
+			File.Delete(Path.Combine(bin, "cpk-readme.txt"));
+			foreach (bool https in new[] { false, true })
 			{
-				// 程式旁的 .cpk 即執行目錄中的 .cpk
-				string bin = Path.GetDirectoryName(typeof(Frenzy).Module.FullyQualifiedName);
-				File.Delete(Path.Combine(bin, "PellaNia.cpk"));
-				Run.NewFolder(site.Url);
-				File.Copy("PellaNia.spk", Path.Combine(bin, "PellaNia.spk"), true);
-				Directory.SetCurrentDirectory(bin);
-				OpenSettings(bin);
-				using (Dialogs dialogs = new Dialogs("ok"))
+				using (Site site = new Site("", root, https))
 				{
-					string title = (string)Run.Call(Program, "檢查版本", null);
-					Assert.StartsWith("即將從主站" + site.Url + "下載最新版", dialogs.Seen.Single());
-					Assert.StartsWith("瘋狂程設:" + site.Url, title);
+					Run.NewFolder(site.Url);
+					File.Copy("PellaNia.spk", Path.Combine(bin, "PellaNia.spk"), true);
+					Directory.SetCurrentDirectory(bin);
+					OpenSettings(bin);
+					using (Dialogs dialogs = new Dialogs("ok"))
+					{
+						string title = "";
+						try
+						{
+							title = (string)Run.Call(Program, "檢查版本", null);
+						}
+						catch (System.ComponentModel.Win32Exception)
+						{
+							// 此機沒有瀏覽器可開下載頁
+						}
+						if (!https)
+						{
+							// 明碼 http 的主站：不下載，也不展開
+							Assert.StartsWith("主站" + site.Url + "不是 https 網址", dialogs.Seen.Single());
+							Assert.Equal("", title);
+							Assert.False(File.Exists(Path.Combine(bin, "PellaNia.cpk")));
+							continue;
+						}
+						Assert.StartsWith("即將從主站" + site.Url + "下載最新版", dialogs.Seen.Single());
+						Assert.StartsWith("瘋狂程設:" + site.Url, title);
+					}
 				}
-				Assert.Equal(File.ReadAllText(Path.Combine(root, "pack", "cpk-readme.txt")), File.ReadAllText(Path.Combine(bin, "cpk-readme.txt")));
 			}
+			Assert.Equal(File.ReadAllText(Path.Combine(root, "pack", "cpk-readme.txt")), File.ReadAllText(Path.Combine(bin, "cpk-readme.txt")));
 		}
 
 		[Fact]

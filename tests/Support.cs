@@ -5,6 +5,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using Xunit;
 
@@ -20,16 +21,35 @@ namespace PellaNia.Tests
 		public static readonly string BeaconPort = FreePort().ToString();
 		public readonly string Root;
 		private readonly Process server;
+		private readonly bool https;
 
-		public Site(string extra = "", string root = null)
+		/// <summary>https 為真時以測試自簽的憑證開 https，本測試程序只信任這張憑證</summary>
+		public Site(string extra = "", string root = null, bool https = false)
 		{
 			Root = root ?? Path.Combine(Repo, "stubs", "server", "data");
+			this.https = https;
+			if (https)
+			{
+				extra += $" --cert \"{Certificate.Value}\"";
+			}
 			server = Process.Start(new ProcessStartInfo("python3", $"\"{Path.Combine(Repo, "stubs", "server", "server.py")}\" --port {Port} --root \"{Root}\" {extra}")
 			{ UseShellExecute = false, RedirectStandardOutput = true });
 			server.StandardOutput.ReadLine();
 		}
 
-		public string Url => "http://127.0.0.1:" + Port;
+		public string Url => (https ? "https" : "http") + "://127.0.0.1:" + Port;
+
+		static readonly Lazy<string> Certificate = new Lazy<string>(() =>
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "pellania-tls-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			Process.Start(new ProcessStartInfo("openssl", "req -x509 -newkey rsa:2048 -nodes -days 2 -subj /CN=127.0.0.1 -addext subjectAltName=IP:127.0.0.1 -keyout key.pem -out cert.pem")
+			{ WorkingDirectory = dir, UseShellExecute = false, RedirectStandardError = true }).WaitForExit();
+			string thumbprint = new X509Certificate2(Path.Combine(dir, "cert.pem")).Thumbprint;
+			ServicePointManager.ServerCertificateValidationCallback = (s, cert, chain, errors) => new X509Certificate2(cert).Thumbprint == thumbprint;
+			File.WriteAllText(Path.Combine(dir, "site.pem"), File.ReadAllText(Path.Combine(dir, "cert.pem")) + File.ReadAllText(Path.Combine(dir, "key.pem")));
+			return Path.Combine(dir, "site.pem");
+		});
 
 		public void Dispose()
 		{

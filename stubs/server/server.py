@@ -1,7 +1,7 @@
 # Plain stand-in for PellaNia's main site / exam server, for local testing only.
 # The real server is a closed PHP exam server that also commands other machines;
 # this stub only answers the pages the client fetches, computed from DIR and the request.
-import argparse, datetime, hashlib, html, os, re, threading, uuid
+import argparse, datetime, hashlib, html, os, re, ssl, threading, uuid
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import urlsplit, parse_qs
 
@@ -154,8 +154,13 @@ def main():
     p.add_argument("--root", default=os.path.join(os.path.dirname(os.path.abspath(__file__)), "data"))
     p.add_argument("--exever", default="3.1123")
     p.add_argument("--clock-offset", type=float, default=0.0)
+    p.add_argument("--cert", help="PEM file with the certificate and its key: serve https")
     ARGS = p.parse_args()
     srv = ThreadingHTTPServer(("127.0.0.1", ARGS.port), Handler)
+    if ARGS.cert:
+        tls = ssl.SSLContext(ssl.PROTOCOL_TLS_SERVER)
+        tls.load_cert_chain(ARGS.cert)
+        srv.socket = tls.wrap_socket(srv.socket, server_side=True)
     print("listening 127.0.0.1:%d" % srv.server_address[1], flush=True)
     srv.serve_forever()
 

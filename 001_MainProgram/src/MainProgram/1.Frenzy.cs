@@ -97,7 +97,7 @@ namespace MainProgram
                         s_conf.ParseFile(Desktop + "\\PellaNia.conf", false);
                         foreach (KeyValuePair<string, XNodes> kp in s_conf)
                         {
-                            s_frenzy.GetNodeByKey(kp.Key).p_value = kp.Value[0].p_value;
+                            s_frenzy.SetValueByKey(kp.Key, kp.Value[0].p_value);
                         }
                         File.Copy(Desktop + "\\PellaNia.spk", Desktop + "\\PellaNia.conf.spk", true);
                         s_frenzy.Save(Desktop + "\\PellaNia.conf.spk");
@@ -236,6 +236,12 @@ namespace MainProgram
                     }
 
 
+                    if (FrenzyExeMD5 != CFFrenzyExeMD5 && !Site.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+                    {   //明碼 http 傳來的 MD5 與 CPK 都可能被竄改，只從 https 主站下載
+                        MessageBox.Show("主站" + Site + "不是 https 網址，無法安全下載最新版CPK插件!\r\n請連上主站下載完整軟體包ZIP。", "瘋狂程設", System.Windows.Forms.MessageBoxButtons.OK);
+                        Process.Start(Site + "/download-page.php");
+                        return "";
+                    }
                     if (FrenzyExeMD5 != CFFrenzyExeMD5 && DialogResult.OK == MessageBox.Show("即將從主站" + Site + "下載最新版瘋狂程設軟體，\r\n\r\n" +
                         "對於本程式及下載軟體之執行，瘋狂程設作者及第三方作者均不做任何擔保，\r\n" +
                         "使用者應自行負擔程式執行的風險，使用者放棄任何求償的權利。\r\n" +
@@ -308,6 +314,7 @@ namespace MainProgram
             catch (Exception e)
             {
                 Trace.WriteLine(e.ToString());
+                return false;
             }
             return true;
         }
@@ -456,7 +463,7 @@ namespace MainProgram
         {
             String temp2 = Directory.GetCurrentDirectory();
             string progName = ".\\PellaNia.Archive.exe";
-            Process open = new Process
+            using (Process open = new Process
             {
                 StartInfo =
                         {
@@ -466,10 +473,12 @@ namespace MainProgram
                             UseShellExecute = false,
                             CreateNoWindow = true
                         }
-            };
-            open.Start();
-            open.WaitForExit(100000);
-            return open.ExitCode;
+            })
+            {
+                open.Start();
+                open.WaitForExit(100000);
+                return open.ExitCode;
+            }
         }
         public static void CreateCleanDirectory(string folder)
         {
@@ -746,6 +755,8 @@ namespace MainProgram
         public void Open(String archive_name, String arpafolder)
         {
             m_archive_name = archive_name;
+            Clear();
+            m_value = "";
             m_folder = arpafolder + "\\Archive\\" + (s_size++) + "." + System.Guid.NewGuid();
             Obsato.CreateCleanDirectory(m_folder);
             ParseFile(ExtractFileName("main.cfg"), true);
