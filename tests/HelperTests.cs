@@ -45,6 +45,9 @@ namespace PellaNia.Tests
 			FileHelper.PrependHeader(nibbles, packed);
 			Assert.Equal("enc", Encoding.ASCII.GetString(packed, 0, 3));
 			Assert.Equal(data, FileHelper.UnpackPayload(packed));
+			byte[] decoded = new byte[delta.Length];
+			FileHelper.DecodeNibbles(nibbles, decoded);
+			Assert.Equal(delta, decoded);
 			Assert.Equal("?URI=a+b&sch=%e7%a8%8b", FileHelper.EncodePair("a b", "程"));
 			Assert.Equal("900150983cd24fb0d6963f7d28e17f72", FileHelper.HashText("abc"));
 			Assert.NotEqual(FileHelper.HashText("abc"), FileHelper.HashWithSalt("abc"));
@@ -59,6 +62,7 @@ namespace PellaNia.Tests
 			Assert.Equal("int a = 1; ◇char *s = \"// not a comment\"; ◇ b ", FileHelper.RemoveComments(code));
 			Assert.Equal("x = \"○\"; c = ○; ◇", FileHelper.RemoveCommentsAndStrings("x = \"abc\"; c = 'd'; // e"));
 			Assert.Equal("a ", FileHelper.StripCode("a<!-- hidden -->", false, true, false));
+			Assert.Equal("x = a / b; ", FileHelper.RemoveComments("x = a / b;"));
 		}
 
 		[Fact]

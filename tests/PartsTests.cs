@@ -68,6 +68,7 @@ namespace PellaNia.Tests
 			Assert.Equal(1500, device.Speed);
 			viewer.a();
 			Assert.Equal("not ready", device.Mode);
+			Assert.Equal(0, device.Speed);
 		}
 
 		[Fact]

@@ -216,7 +216,7 @@ static long dispatch(char tok[MAX_TOKS][TOK_LEN], int n, char *ret, int cap)
     return 0;
 }
 
-long mciSendString(const char *command, char *returnString, int capacity, void *hwndCallback)
+int mciSendString(const char *command, char *returnString, int capacity, void *hwndCallback)
 {
     char tok[MAX_TOKS][TOK_LEN];
     (void)hwndCallback;
@@ -227,5 +227,5 @@ long mciSendString(const char *command, char *returnString, int capacity, void *
     pthread_mutex_lock(&table.lock);
     long rc = dispatch(tok, n, returnString, capacity);
     pthread_mutex_unlock(&table.lock);
-    return rc;
+    return (int)rc;
 }

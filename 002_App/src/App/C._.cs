@@ -12,7 +12,7 @@ class MciDevice
 	[DllImport("winmm.dll", EntryPoint="mciSendString")]
 	private
 	static extern
-	long mciSendString(String command, StringBuilder returnString, int capacity, IntPtr hwndCallback);
+	int mciSendString(String command, StringBuilder returnString, int capacity, IntPtr hwndCallback);
 	public long SendCommand(String command, StringBuilder returnString, int capacity, IntPtr hwndCallback)
 	{
 		return mciSendString(command, returnString, capacity, hwndCallback);
@@ -146,6 +146,10 @@ class MciDevice
 			this.SendCommand(
 				no.StringDecoder.dc()+class_name+no.StringDecoder.dG(), result
 			);
+			if(no.StringDecoder.StringEntry7() == result.ToString())
+			{
+				return 0;
+			}
 			return Convert.ToInt32(result.ToString());
 		}
 		set

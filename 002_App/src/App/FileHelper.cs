@@ -9,8 +9,8 @@ namespace App {
                 if (路徑 != null && 路徑 != "" && Directory.Exists(路徑)) {
                     Directory.Delete(路徑, true);
                 }
-            } catch {
-                IxvaLix.Session.Log("");
+            } catch (Exception ex) {
+                IxvaLix.Session.Log("刪除目錄" + 路徑 + "發生錯誤！" + ex.ToString());
             }
         }
         public static void EnsureDirectory(String 路徑)//createDirectory
@@ -45,23 +45,25 @@ namespace App {
             }
         }
         public static string WriteBytes(Byte[] Bytes, string 路徑) {
-            BinaryWriter bin = new BinaryWriter(new FileStream(路徑, FileMode.Create));
-            bin.Write(Bytes);
-            bin.Flush();
-            bin.Close();
+            using (BinaryWriter bin = new BinaryWriter(new FileStream(路徑, FileMode.Create))) {
+                bin.Write(Bytes);
+                bin.Flush();
+                bin.Close();
+            }
             return 路徑;
         }
         public static string WriteText(string 全部內容, string 路徑, string 編碼, string 換行方式) {
             System.Text.Encoding Encode = IxvaLix.Session.ResolveEncoding(編碼, 路徑, 換行方式);
             try {
-                StreamWriter sw = new StreamWriter(路徑, false, Encode);
-                sw.Write(全部內容);
-                //關閉串流
-                sw.Flush();
-                sw.Close();
-                sw.Dispose();
+                using (StreamWriter sw = new StreamWriter(路徑, false, Encode)) {
+                    sw.Write(全部內容);
+                    //關閉串流
+                    sw.Flush();
+                    sw.Close();
+                }
             } catch (Exception ex) {
                 IxvaLix.Session.Log("寫檔" + 路徑 + "發生錯誤！編碼:" + 編碼 + "，Encode:" + Encode.ToString() + ex.ToString());
+                return "";
             }
 
             return 路徑;
@@ -76,9 +78,10 @@ namespace App {
             }
 
             try {
-                StreamReader sr = new StreamReader(路徑, Encode);
-                回傳內文 = sr.ReadToEnd();
-                sr.Close();
+                using (StreamReader sr = new StreamReader(路徑, Encode)) {
+                    回傳內文 = sr.ReadToEnd();
+                    sr.Close();
+                }
             } catch (Exception ex) {
                 IxvaLix.Session.Log("讀檔失敗(編碼:" + 編碼 + ",換行:" + 換行方式 + ")：" + 路徑 + "!" + ex.ToString());
                 回傳內文 = "";
@@ -100,12 +103,12 @@ namespace App {
         /// <returns></returns>
         public static Byte[] ReadAllBytes(String 路徑) {
             try {
-                FileStream fileStream = new FileStream(路徑, FileMode.Open, FileAccess.Read);
-                BinaryReader b = new BinaryReader(fileStream);
-                Byte[] Bytes = b.ReadBytes((Int32)fileStream.Length);
-                b.Close();
-                fileStream.Close();
-                return Bytes;
+                using (FileStream fileStream = new FileStream(路徑, FileMode.Open, FileAccess.Read)) {
+                    BinaryReader b = new BinaryReader(fileStream);
+                    Byte[] Bytes = b.ReadBytes((Int32)fileStream.Length);
+                    b.Close();
+                    return Bytes;
+                }
             } catch {
                 IxvaLix.Session.Log("讀取檔案(byte)發生錯誤！");
                 return new Byte[0];
@@ -133,7 +136,7 @@ namespace App {
             for (int i = 0; i < 陣列.Length / 2; ++i) {
                 Int32 j = 陣列[2 * i];
                 Int32 k = 陣列[2 * i + 1];
-                陣列1[i] = (Byte)(j + (k << 4));
+                陣列1[i] = (Byte)((j - 65) + ((k - 65) << 4));
             }
         }
         public static void DeltaEncode(Byte[] 陣列, Byte[] 陣列1)// 差分
@@ -306,7 +309,7 @@ namespace App {
                                                 break;
                                             }
                                         default:
-                                            retval += @"\" + str[x];
+                                            retval += "/" + str[x];
                                             break;
                                     }
                                 }

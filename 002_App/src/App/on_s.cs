@@ -179,6 +179,9 @@ namespace App
         [DllImport("user32", EntryPoint = "GetWindowDC")]
         public static extern int GetWindowDC(int hWnd);
 
+        [DllImport("user32", EntryPoint = "ReleaseDC")]
+        public static extern int ReleaseDC(int hWnd, int hDC);
+
         [DllImport("user32", EntryPoint = "SetCapture")]
         public static extern int SetCapture(int hwnd);
 
@@ -260,22 +263,26 @@ namespace App
         }
         public void DrawButton()
         {
-            System.Drawing.Graphics g = System.Drawing.Graphics.FromHdc((IntPtr)GetWindowDC((int)wfrm.Handle));
-            int x = wndSize.Width - 4 * buttonWidth + 6;
-            int y = TitleBarT;
-            int w = buttonWidth - 2;
-            int h = titleHeight - 4;
-            Pen gray = new Pen(SystemColors.ControlDark);
-            Pen white = new Pen(SystemColors.ControlLightLight);
-            Pen black = new Pen(SystemColors.ControlDarkDark);
-            g.DrawLine(white, x, y, x + w - 1, y);
-            g.DrawLine(gray, x + w - 2, y + 1, x + w - 2, y + h - 2);
-            g.DrawLine(white, x, y, x, y + h - 1);
-            g.DrawLine(gray, x + 1, y + h - 2, x + w - 2, y + h - 2);
-            g.DrawLine(black, x + w - 1, y, x + w - 1, y + h - 1);
-            g.DrawLine(black, x, y + h - 1, x + w - 1, y + h - 1);
-            g.FillRectangle(new SolidBrush(SystemColors.Control), x + 1, y + 1, w - 3, h - 3);
-            g.FillRectangle(new SolidBrush(SystemColors.ControlText), x + w * 0.5f, y + h * 0.6f, w * 0.15f, h * 0.15f);
+            int hdc = GetWindowDC((int)wfrm.Handle);
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromHdc((IntPtr)hdc))
+            {
+                int x = wndSize.Width - 4 * buttonWidth + 6;
+                int y = TitleBarT;
+                int w = buttonWidth - 2;
+                int h = titleHeight - 4;
+                Pen gray = SystemPens.ControlDark;
+                Pen white = SystemPens.ControlLightLight;
+                Pen black = SystemPens.ControlDarkDark;
+                g.DrawLine(white, x, y, x + w - 1, y);
+                g.DrawLine(gray, x + w - 2, y + 1, x + w - 2, y + h - 2);
+                g.DrawLine(white, x, y, x, y + h - 1);
+                g.DrawLine(gray, x + 1, y + h - 2, x + w - 2, y + h - 2);
+                g.DrawLine(black, x + w - 1, y, x + w - 1, y + h - 1);
+                g.DrawLine(black, x, y + h - 1, x + w - 1, y + h - 1);
+                g.FillRectangle(SystemBrushes.Control, x + 1, y + 1, w - 3, h - 3);
+                g.FillRectangle(SystemBrushes.ControlText, x + w * 0.5f, y + h * 0.6f, w * 0.15f, h * 0.15f);
+            }
+            ReleaseDC((int)wfrm.Handle, hdc);
         }
     }
 
@@ -486,6 +493,7 @@ namespace App
         }
         public void HookDocumentClick()
         {
+            Document.Click -= new HtmlElementEventHandler(this_Doc_openUrl);
             Document.Click += new HtmlElementEventHandler(this_Doc_openUrl);
         }
         void readCookie()
@@ -629,10 +637,10 @@ namespace App
                         string headT=Session.GetExamPassword().Substring(0,1)+StringDecoder.StringEntry6();
                         second=headT+second;
                         first = first = headT + Globals.NewId();
-                        third = headT + third;
                         fourth = headT + sixth+ third;
+                        third = headT + third;
                     }
-                    else if (first.Substring(0, 4) == StringDecoder.StringEntry312())
+                    else if (first.StartsWith(StringDecoder.StringEntry312(), StringComparison.Ordinal))
                     {
                         nowhave = true;
                         fourth = sixth + third;
