@@ -78,11 +78,28 @@ namespace PellaNia.Tests
 		{
 			using (Site site = new Site())
 			{
-				WFMain main = Start(site.Url);
+				// 第一次啟動：資料目錄 CFData 還不存在
+				string dir = Run.NewFolder(site.Url, "學生考試結束", "12/31/2030 5:00:00 PM");
+				System.IO.Directory.Delete(System.IO.Path.Combine(dir, "CFData"), true);
+				Session.ServerSettings = new ProfileSettings();
+				WFMain.s_版本 = "瘋狂程設:" + site.Url;
+				WFMain main = new WFMain();
+				main.Show();
+				Application.DoEvents();
 				Assert.Same(main, Session.MainWindow);
 				Assert.Equal("網路", Session.GetCurrentMode());
 				Assert.Equal(WFMain.s_版本, Session.StatusDisplay.Text);
 				Assert.Equal("我是原生機", Session.StatusDisplay.statusMenuItem.Text);
+				// 剩下 10 分 45 秒：分不進位
+				Session.ClockOffset = new DateTime(2030, 12, 31, 17, 0, 0) - DateTime.Now - new TimeSpan(0, 10, 45);
+				Run.Call(typeof(MainForm), "ClockTimer_Tick", Session.StatusDisplay, null, EventArgs.Empty);
+				Assert.StartsWith("剩 10 分 4", Run.Field<ToolStripLabel>(Session.StatusDisplay, "elapsedLabel").Text);
+				Session.ClockOffset = TimeSpan.Zero;
+				// 重新載入幾次，一次載入完成仍只處理一次
+				Session.StatusDisplay.LoadBrowserDocument();
+				Session.StatusDisplay.LoadBrowserDocument();
+				Delegate completed = (Delegate)typeof(WebBrowser).GetField("DocumentCompleted", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Session.StatusDisplay.Browser);
+				Assert.Single(completed.GetInvocationList(), d => d.Method.Name == "Browser_DocumentCompleted");
 				main.Close();
 			}
 		}

@@ -50,7 +50,7 @@ namespace PellaNia.Tests
 		}
 
 		[Fact]
-		public void QuestionTimesOverrideTheSettingsAndTakeBothOffsets()
+		public void QuestionTimesOverrideTheSettingsAndTakeTheirOwnOffsets()
 		{
 			Run.Session("http://127.0.0.1:1", "學生考試開始", "12/1/2026 8:00:00 AM", "學生考試結束", "12/1/2026 10:00:00 AM");
 			AppSettings q = new AppSettings();
@@ -63,8 +63,9 @@ namespace PellaNia.Tests
 			Assert.Equal("12/2/2026 11:30:00 AM", Session.GetStudentEnd(q));
 			Assert.Equal("10.0.| 127.0.0.1", (string)q.Setting42);
 			Offsets(10, 5);
-			Assert.Equal("12/1/2026 10:15:00 AM", Session.GetExamEnd(null));
-			Assert.Equal("", Session.ApplyTimeOffset(""));
+			Assert.Equal("12/1/2026 8:10:00 AM", Session.GetExamStart(null));
+			Assert.Equal("12/1/2026 10:05:00 AM", Session.GetExamEnd(null));
+			Assert.Equal("", Session.ApplyTimeOffset("", 10));
 			Offsets(0, 0);
 		}
 	}

@@ -25,6 +25,10 @@ class MciInterop : App.DockContentBase
 		{
 			components.Dispose();
 		}
+		if(disposing)
+		{
+			viewer.a();
+		}
 		base.Dispose(disposing);
 	}
 	#region Windows Form 設計工具產生的程式碼

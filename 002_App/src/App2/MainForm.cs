@@ -217,6 +217,7 @@ namespace App2
 				new System.Windows.Forms.MethodInvoker ( this.ReloadBrowserDocument ));
 				return ;
 			}
+			this.Browser.DocumentCompleted -= new System.Windows.Forms.WebBrowserDocumentCompletedEventHandler ( this.Browser_DocumentCompleted );
 			this.Browser.DocumentCompleted += new System.Windows.Forms.WebBrowserDocumentCompletedEventHandler ( this.Browser_DocumentCompleted );
 			this.Browser.Visible  = false;
 
@@ -519,7 +520,7 @@ namespace App2
 				}
 				else
 				{
-					this.remainingTimeLabel.Text  = Convert.ToInt32 ( remaining.TotalMinutes ).ToString () +
+					this.remainingTimeLabel.Text  = ( ( int ) remaining.TotalMinutes ).ToString () +
 
 					StringDecoder.StringEntry604 () +  remaining.Seconds.ToString () + StringDecoder.StringEntry1291 ();
 				}
@@ -527,7 +528,7 @@ namespace App2
 				// 持続時間
 				this.elapsedLabel.Text  = String.Format ( StringDecoder.StringEntry1292 (),
 
-				Convert.ToInt32 ( elapsed.TotalMinutes ).ToString (), elapsed.Seconds );
+				( ( int ) elapsed.TotalMinutes ).ToString (), elapsed.Seconds );
 
 
 
@@ -927,6 +928,8 @@ namespace App2
 			if ( disposing && components != null )
 			{
 				components.Dispose ();
+				this.noticeTimer.Dispose ();
+				this.syncTimer.Dispose ();
 			}
 
 			base.Dispose ( disposing );

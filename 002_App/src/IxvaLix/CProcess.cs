@@ -127,7 +127,11 @@ class CProcess : FixedProcess
 			stream.Write(stdin);
 		}catch(Exception ex)
 		{}
-		stream.Close();
+		try
+		{
+			stream.Close();
+		}catch(Exception ex)
+		{}
 	}
 	public
 	void ThreadReadStdinStop()

@@ -23,18 +23,27 @@ namespace IxvaLix {
         }
 
         public void SetBroadcasting(bool 廣播) {
-            broadcasting = 廣播;
-            if (廣播 && sender == null) {
-                sender = new Thread(Broadcast);
-                sender.IsBackground = true;
-                sender.Start();
+            lock (this) {
+                broadcasting = 廣播;
+                if (廣播 && sender == null) {
+                    sender = new Thread(Broadcast);
+                    sender.IsBackground = true;
+                    sender.Start();
+                }
             }
         }
 
         private void Broadcast() {
             using (UdpClient udp = new UdpClient()) {
                 udp.EnableBroadcast = true;
-                while (broadcasting) {
+                while (true) {
+                    // 停止與清除 sender 一起做，重新開啟時不會落在舊執行緒正要離開之際
+                    lock (this) {
+                        if (!broadcasting) {
+                            sender = null;
+                            break;
+                        }
+                    }
                     try {
                         if (BroadcastAddress == "") {
                             BroadcastAddress = Globals.GetSetting("廣播位址");
@@ -48,7 +57,6 @@ namespace IxvaLix {
                     Thread.Sleep(1000);
                 }
             }
-            sender = null;
         }
 
         /// <summary>開始收聽監考機</summary>

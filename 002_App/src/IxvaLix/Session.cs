@@ -161,7 +161,7 @@ namespace IxvaLix {
                 throw new Exception("Missing program config.");
             }
 
-            string 下載目錄下的設定檔 = ToFullPath("\\CFData\\PellaNia.spk");
+            string 下載目錄下的設定檔 = EnsureDataPath("") + "\\PellaNia.spk";
 
             FileHelper.DeleteFile(下載目錄下的設定檔);
 
@@ -195,12 +195,11 @@ namespace IxvaLix {
             }
         }
 
-        public static string ApplyTimeOffset(string 字串) {
+        public static string ApplyTimeOffset(string 字串, Int32 時差) {
             if (字串 == "" || 字串 == null) {
                 return "";
             }
 
-            Int32 時差 = GetEndOffset() + GetStartOffset();
             CultureInfo cl = CultureInfo.GetCultureInfo("en-US");
 
             DateTime n = Convert.ToDateTime(字串, cl);
@@ -215,7 +214,7 @@ namespace IxvaLix {
                 開始日期 = (String)試題.Setting40;
             }
 
-            return ApplyTimeOffset(開始日期);
+            return ApplyTimeOffset(開始日期, GetStartOffset());
         }
 
         public static string GetExamEnd(AppSettings 試題) {
@@ -224,7 +223,7 @@ namespace IxvaLix {
             if (試題 != null && (String)試題.Setting41 != "") {
                 結束日期 = (String)試題.Setting41;
             }
-            return ApplyTimeOffset(結束日期);
+            return ApplyTimeOffset(結束日期, GetEndOffset());
         }
 
         public static string GetStudentStart(AppSettings 試題) {
@@ -238,7 +237,7 @@ namespace IxvaLix {
                 開始日期 = (String)試題.Setting38;
             }
 
-            return ApplyTimeOffset(開始日期);
+            return ApplyTimeOffset(開始日期, GetStartOffset());
         }
 
         public static string GetStudentEnd(AppSettings 試題) {
@@ -250,7 +249,7 @@ namespace IxvaLix {
             if (試題 != null && (String)試題.Setting39 != "") {
                 結束日期 = (String)試題.Setting39;
             }
-            return ApplyTimeOffset(結束日期);
+            return ApplyTimeOffset(結束日期, GetEndOffset());
         }
 
         /// <summary> 連到主機，對正伺服時間 </summary>
@@ -357,8 +356,9 @@ namespace IxvaLix {
         }
 
         public static Boolean IsVirtualMachine() {
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * from Win32_ComputerSystem");
-            foreach (ManagementObject obj in searcher.Get()) {
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * from Win32_ComputerSystem"))
+            using (ManagementObjectCollection 結果 = searcher.Get())
+            foreach (ManagementObject obj in 結果) {
                 string manufacturer = obj["Manufacturer"].ToString().ToLower();
                 string model = obj["Model"].ToString();
                 if (manufacturer == "microsoft corporation" || manufacturer.Contains("vmware") || model == "VirtualBox") {
@@ -654,14 +654,14 @@ namespace IxvaLix {
 
         public static Boolean KillProcessesStartingWith(string 處理程序名稱) {
             處理程序名稱 = 處理程序名稱.ToLower();
-            try {
-                foreach (Process process in Process.GetProcesses()) {
+            foreach (Process process in Process.GetProcesses()) {
+                try {
                     if (process.ProcessName.ToLower().StartsWith(處理程序名稱)) {
                         process.Kill();
                     }
+                } catch {
+                    Log("Exception:KillProcess：" + 處理程序名稱);
                 }
-            } catch {
-                Log("Exception:KillProcess：" + 處理程序名稱);
             }
             return false;
         }
