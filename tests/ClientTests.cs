@@ -64,7 +64,9 @@ namespace PellaNia.Tests
 
 		static WFMain Start(string site, params string[] changes)
 		{
-			Run.NewFolder(site, changes);
+			string dir = Run.NewFolder(site, changes);
+			// 第一次啟動：資料目錄 CFData 還不存在
+			System.IO.Directory.Delete(System.IO.Path.Combine(dir, "CFData"), true);
 			Session.ServerSettings = new ProfileSettings();
 			WFMain.s_版本 = "瘋狂程設:" + site;
 			WFMain main = new WFMain();
@@ -78,14 +80,7 @@ namespace PellaNia.Tests
 		{
 			using (Site site = new Site())
 			{
-				// 第一次啟動：資料目錄 CFData 還不存在
-				string dir = Run.NewFolder(site.Url, "學生考試結束", "12/31/2030 5:00:00 PM");
-				System.IO.Directory.Delete(System.IO.Path.Combine(dir, "CFData"), true);
-				Session.ServerSettings = new ProfileSettings();
-				WFMain.s_版本 = "瘋狂程設:" + site.Url;
-				WFMain main = new WFMain();
-				main.Show();
-				Application.DoEvents();
+				WFMain main = Start(site.Url, "學生考試結束", "12/31/2030 5:00:00 PM");
 				Assert.Same(main, Session.MainWindow);
 				Assert.Equal("網路", Session.GetCurrentMode());
 				Assert.Equal(WFMain.s_版本, Session.StatusDisplay.Text);

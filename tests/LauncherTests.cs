@@ -105,37 +105,38 @@ namespace PellaNia.Tests
 			string bin = Path.GetDirectoryName(typeof(Frenzy).Module.FullyQualifiedName);
 			File.Delete(Path.Combine(bin, "PellaNia.cpk"));
 			File.Delete(Path.Combine(bin, "cpk-readme.txt"));
-			foreach (bool https in new[] { false, true })
+			string Check(Site site, out string seen)
 			{
-				using (Site site = new Site("", root, https))
+				Run.NewFolder(site.Url);
+				File.Copy("PellaNia.spk", Path.Combine(bin, "PellaNia.spk"), true);
+				Directory.SetCurrentDirectory(bin);
+				OpenSettings(bin);
+				using (Dialogs dialogs = new Dialogs("ok"))
 				{
-					Run.NewFolder(site.Url);
-					File.Copy("PellaNia.spk", Path.Combine(bin, "PellaNia.spk"), true);
-					Directory.SetCurrentDirectory(bin);
-					OpenSettings(bin);
-					using (Dialogs dialogs = new Dialogs("ok"))
+					string title = "";
+					try
 					{
-						string title = "";
-						try
-						{
-							title = (string)Run.Call(Program, "檢查版本", null);
-						}
-						catch (System.ComponentModel.Win32Exception)
-						{
-							// 此機沒有瀏覽器可開下載頁
-						}
-						if (!https)
-						{
-							// 明碼 http 的主站：不下載，也不展開
-							Assert.StartsWith("主站" + site.Url + "不是 https 網址", dialogs.Seen.Single());
-							Assert.Equal("", title);
-							Assert.False(File.Exists(Path.Combine(bin, "PellaNia.cpk")));
-							continue;
-						}
-						Assert.StartsWith("即將從主站" + site.Url + "下載最新版", dialogs.Seen.Single());
-						Assert.StartsWith("瘋狂程設:" + site.Url, title);
+						title = (string)Run.Call(Program, "檢查版本", null);
 					}
+					catch (System.ComponentModel.Win32Exception)
+					{
+						// 此機沒有瀏覽器可開下載頁
+					}
+					seen = dialogs.Seen.Single();
+					return title;
 				}
+			}
+			using (Site site = new Site("", root))
+			{
+				// 明碼 http 的主站：不下載，也不展開
+				Assert.Equal("", Check(site, out string seen));
+				Assert.StartsWith("主站" + site.Url + "不是 https 網址", seen);
+				Assert.False(File.Exists(Path.Combine(bin, "PellaNia.cpk")));
+			}
+			using (Site site = new Site("", root, true))
+			{
+				Assert.StartsWith("瘋狂程設:" + site.Url, Check(site, out string seen));
+				Assert.StartsWith("即將從主站" + site.Url + "下載最新版", seen);
 			}
 			Assert.Equal(File.ReadAllText(Path.Combine(root, "pack", "cpk-readme.txt")), File.ReadAllText(Path.Combine(bin, "cpk-readme.txt")));
 		}
