@@ -11,7 +11,7 @@ mkdir -p run/archiver && cp run/PellaNia.Archive.exe run/archiver/ && chmod +x r
 ln -s PellaNia.Archive.exe 'run/archiver/.\PellaNia.Archive.exe'
 export PATH="$PWD/run/archiver:$PATH"
 cp -r stubs/server/data/* run/site/
-cp 001_MainProgram/src/PellaNia/main.cfg run/cpk/
+cp main.cfg run/cpk/
 (cd run/cpk && 7z a -t7z ../PellaNia.spk main.cfg >/dev/null && rm main.cfg)
 echo '<html><body>PellaNia</body></html>' > run/cpk/www/index.htm
 (cd run/cpk && 7z a -t7z ../PellaNia.cpk www >/dev/null)

@@ -101,7 +101,7 @@ namespace PellaNia.Tests
 			Directory.CreateDirectory(Path.Combine(dir, "pack"));
 			Directory.CreateDirectory(Path.Combine(dir, "CFData"));
 			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PellaNia.Archive.exe"), Path.Combine(dir, "PellaNia.Archive.exe"));
-			string cfg = File.ReadAllText(Path.Combine(Site.Repo, "001_MainProgram", "src", "PellaNia", "main.cfg")).Replace("http://127.0.0.1:8123", site);
+			string cfg = File.ReadAllText(Path.Combine(Site.Repo, "main.cfg")).Replace("http://127.0.0.1:8123", site);
 			for (int i = 0; i + 1 < changes.Length; i += 2)
 			{
 				cfg = System.Text.RegularExpressions.Regex.Replace(cfg, "<:" + changes[i] + ">[^<]*</>", "<:" + changes[i] + ">" + changes[i + 1] + "</>");
