@@ -469,7 +469,7 @@ namespace App
             {
                 return;
             }
-            string t = (string)Session.ServerSettings.A;
+            string t = (string)Session.ServerSettings.p_撰題協定;
             t = t.Replace(StringDecoder.StringEntry326(),StringDecoder.StringEntry7());
             if(Session.GetCurrentMode()!=StringDecoder.StringEntry175())
                 t = StringDecoder.StringEntry330() ;

@@ -642,7 +642,7 @@ namespace App2
 				else
 			if ( mode ==StringDecoder.StringEntry175 ())
 			{
-				return Session.ServerSettings.Share.Value;
+				return Session.ServerSettings.p_共享目錄.Value;
 			}
 				else
 			{
@@ -803,8 +803,8 @@ namespace App2
 					System.Windows.Forms.ToolStripMenuItem item =new System.Windows.Forms.ToolStripMenuItem ();
 
 					item.Tag  = window;
-					item.Text  = ( string ) window.Definition.Settings.Setting01;
-					item.ToolTipText  = ( string ) window.Definition.Settings.Setting02;
+					item.Text  = ( string ) window.Definition.Settings.p_題目名稱;
+					item.ToolTipText  = ( string ) window.Definition.Settings.p_題目說明;
 
 					item.Click += new System.EventHandler ( this.WindowMenuItem_Click );
 
@@ -824,8 +824,8 @@ namespace App2
 					System.Windows.Forms.ToolStripMenuItem item =new System.Windows.Forms.ToolStripMenuItem ();
 
 					item.Tag  = window;
-					item.Text  = ( string ) window.Definition.Settings.Setting01;
-					item.ToolTipText  = ( string ) window.Definition.Settings.Setting02;
+					item.Text  = ( string ) window.Definition.Settings.p_題目名稱;
+					item.ToolTipText  = ( string ) window.Definition.Settings.p_題目說明;
 
 					item.Click += new System.EventHandler ( this.WindowMenuItem_Click );
 

@@ -15,12 +15,12 @@ namespace IxvaLix {
         public CodingForm() {
             ItemId = Session.ItemId;
             Definition.Settings.Parse(Globals.LoadQuestion(ItemId), false);
-            Text = (string)Definition.Settings.Setting01;
+            Text = (string)Definition.Settings.p_題目名稱;
             題目.Multiline = true;
             題目.ReadOnly = true;
             題目.ScrollBars = ScrollBars.Vertical;
             題目.Dock = DockStyle.Fill;
-            題目.Text = (string)Definition.Settings.Setting02 + "\r\n\r\n" + (string)Definition.Settings.題目內容;
+            題目.Text = (string)Definition.Settings.p_題目說明 + "\r\n\r\n" + (string)Definition.Settings.p_題目內容;
             ClientSize = new Size(640, 480);
             Controls.Add(題目);
         }

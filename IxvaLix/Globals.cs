@@ -26,7 +26,7 @@ namespace IxvaLix {
         }
 
         public static void Initialize() {
-            DirectHost = (string)Session.ServerSettings.ProfileSetting5;
+            DirectHost = (string)Session.ServerSettings.p_直連主機;
             LocalPage = Session.ToFullPath("www\\index.htm");
             SessionKey = UserId = UserName = Cookie = RunMode = "";
         }

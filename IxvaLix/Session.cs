@@ -210,8 +210,8 @@ namespace IxvaLix {
         public static string GetExamStart(AppSettings 試題) {
 
             string 開始日期 = Globals.GetSetting("學生考試開始");
-            if (試題 != null && (String)試題.Setting40 != "") {
-                開始日期 = (String)試題.Setting40;
+            if (試題 != null && (String)試題.p_考試開始 != "") {
+                開始日期 = (String)試題.p_考試開始;
             }
 
             return ApplyTimeOffset(開始日期, GetStartOffset());
@@ -220,8 +220,8 @@ namespace IxvaLix {
         public static string GetExamEnd(AppSettings 試題) {
 
             string 結束日期 = Globals.GetSetting("學生考試結束");
-            if (試題 != null && (String)試題.Setting41 != "") {
-                結束日期 = (String)試題.Setting41;
+            if (試題 != null && (String)試題.p_考試結束 != "") {
+                結束日期 = (String)試題.p_考試結束;
             }
             return ApplyTimeOffset(結束日期, GetEndOffset());
         }
@@ -229,12 +229,12 @@ namespace IxvaLix {
         public static string GetStudentStart(AppSettings 試題) {
 
             string 開始日期 = Globals.GetSetting("學生考試開始");
-            if (試題 != null && (String)試題.Setting40 != "") {
-                開始日期 = (String)試題.Setting40;
+            if (試題 != null && (String)試題.p_考試開始 != "") {
+                開始日期 = (String)試題.p_考試開始;
             }
 
-            if (試題 != null && (String)試題.Setting38 != "") {
-                開始日期 = (String)試題.Setting38;
+            if (試題 != null && (String)試題.p_學生開始 != "") {
+                開始日期 = (String)試題.p_學生開始;
             }
 
             return ApplyTimeOffset(開始日期, GetStartOffset());
@@ -243,11 +243,11 @@ namespace IxvaLix {
         public static string GetStudentEnd(AppSettings 試題) {
 
             string 結束日期 = Globals.GetSetting("學生考試結束");
-            if (試題 != null && (String)試題.Setting41 != "") {
-                結束日期 = (String)試題.Setting41;
+            if (試題 != null && (String)試題.p_考試結束 != "") {
+                結束日期 = (String)試題.p_考試結束;
             }
-            if (試題 != null && (String)試題.Setting39 != "") {
-                結束日期 = (String)試題.Setting39;
+            if (試題 != null && (String)試題.p_學生結束 != "") {
+                結束日期 = (String)試題.p_學生結束;
             }
             return ApplyTimeOffset(結束日期, GetEndOffset());
         }
@@ -319,7 +319,7 @@ namespace IxvaLix {
             string 試題內容 = Globals.LoadQuestion(ItemId);
             AppSettings 試題 = new AppSettings();
             試題.Parse(試題內容, false);
-            string 限網設定 = 試題.Setting42.Value;
+            string 限網設定 = 試題.p_限制網段.Value;
             if (限網設定.Trim() != "") {
                 bool 符合 = false;
                 string[] 限網陣列 = 限網設定.Split('|');
@@ -628,7 +628,7 @@ namespace IxvaLix {
 
 
         public static string GetHostSetting() {
-            return (string)Session.ServerSettings.ProfileSetting5;
+            return (string)Session.ServerSettings.p_直連主機;
         }
 
         public static string GetCurrentMode() {

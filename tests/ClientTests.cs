@@ -23,7 +23,7 @@ namespace PellaNia.Tests
 				Assert.InRange((Globals.Now() - DateTime.Now).TotalMinutes, 88, 92);
 				AppSettings q = new AppSettings();
 				q.Parse(Globals.LoadQuestion("12"), false);
-				Assert.Equal("A+B 問題", (string)q.Setting01);
+				Assert.Equal("A+B 問題", (string)q.p_題目名稱);
 			}
 		}
 

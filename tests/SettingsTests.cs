@@ -61,7 +61,7 @@ namespace PellaNia.Tests
 			Assert.Equal("12/2/2026 9:00:00 AM", Session.GetStudentStart(q));
 			Assert.Equal("12/1/2026 10:00:00 AM", Session.GetExamEnd(q));
 			Assert.Equal("12/2/2026 11:30:00 AM", Session.GetStudentEnd(q));
-			Assert.Equal("10.0.| 127.0.0.1", (string)q.Setting42);
+			Assert.Equal("10.0.| 127.0.0.1", (string)q.p_限制網段);
 			Offsets(10, 5);
 			Assert.Equal("12/1/2026 8:10:00 AM", Session.GetExamStart(null));
 			Assert.Equal("12/1/2026 10:05:00 AM", Session.GetExamEnd(null));
