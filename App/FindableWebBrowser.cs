@@ -282,17 +282,17 @@ namespace App
             if (refUrl.Contains(StringDecoder.StringEntry305()))
             {
                 e.Cancel = true;
-                if (!LocalStore.F())
+                if (!LocalStore.HasRecord())
                 {
                     Session.BrowserUrl = fromAdvid;
-                    LocalStore.G();
+                    LocalStore.Clear();
                     this.readCookie();
                     Globals.SignInWithCookie();
                     if (Globals.GetSetting(StringDecoder.StringEntry161()).StartsWith(StringDecoder.StringEntry166()))
                     {
                         e.Cancel = false;
-                        LocalStore.g();
-                        Session.StatusDisplay.B();
+                        LocalStore.Save();
+                        Session.StatusDisplay.ReturnToBrowserUrl();
                     }
                 }
                 return;
@@ -443,7 +443,7 @@ namespace App
                     string addurl = StringDecoder.StringEntry7();
                     if (!refUrl.Contains(StringDecoder.StringEntry145()))
                     {
-                        addurl += FileHelper.EncodePair(StringDecoder.StringEntry145(), LocalStore.c()) + StringDecoder.StringEntry328() + LocalStore.c();
+                        addurl += FileHelper.EncodePair(StringDecoder.StringEntry145(), LocalStore.ReadUser()) + StringDecoder.StringEntry328() + LocalStore.ReadUser();
                     }
                     if (!refUrl.Contains(StringDecoder.StringEntry146()))
                     {
@@ -485,7 +485,7 @@ namespace App
             {
                 if (!e.ReturnValue) return;
                 HtmlElement element = Document.ActiveElement;
-                bool pageOpen = FeatureFlags.AutoFill.E();
+                bool pageOpen = FeatureFlags.LinkEditing.IsOn();
                 if (linkRewriteEnabled &&pageOpen )
                 {
                     string tag = element.TagName;

@@ -17,9 +17,9 @@ public class ViewerPanel : Panel
 	public MciDevice device = new MciDevice();
 	public String file = "";
 
-	public bool A(String file)
+	public bool Open(String file)
 	{
-		a();
+		Close();
 		if(file == null || !File.Exists(file))
 		{
 			return false;
@@ -38,7 +38,7 @@ public class ViewerPanel : Panel
 		device.Play();
 		return true;
 	}
-	public void a()
+	public void Close()
 	{
 		if(file != "")
 		{

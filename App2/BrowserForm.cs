@@ -18,11 +18,11 @@ namespace App2
 		}
 
 		/// <summary>登入後回到登入前要去的頁面</summary>
-		public void B ()
+		public void ReturnToBrowserUrl ()
 		{
 			if ( this.InvokeRequired )
 			{
-				this.Invoke ( new MethodInvoker ( this.B ));
+				this.Invoke ( new MethodInvoker ( this.ReturnToBrowserUrl ));
 				return ;
 			}
 			Globals.Navigate ( this.Browser, Session.BrowserUrl, "" );
@@ -41,12 +41,12 @@ namespace App2
 
 	public class ImageResources
 	{
-		public static System.Drawing.Bitmap GetBitmapTwo ()
+		public static System.Drawing.Bitmap GetExitButton ()
 		{
 			return PellaNia.Properties.Resources.ExitButton;
 		}
 
-		public static System.Drawing.Bitmap GetBitmapThree ()
+		public static System.Drawing.Bitmap GetIcon ()
 		{
 			return PellaNia.Properties.Resources.Icon;
 		}

@@ -1060,7 +1060,7 @@ namespace App2
 			this.endTimeLabel.Name  =StringDecoder.StringEntry1349 ();
 			this.exitMenuItem.Alignment  =System.Windows.Forms.ToolStripItemAlignment.Right;
 			this.exitMenuItem.BackColor  =System.Drawing.SystemColors.ControlLightLight;
-			this.exitMenuItem.BackgroundImage =  ImageResources.GetBitmapTwo ();
+			this.exitMenuItem.BackgroundImage =  ImageResources.GetExitButton ();
 
 			resources.ApplyResources ( this.exitMenuItem, StringDecoder.StringEntry1350 () );
 			this.exitMenuItem.ForeColor  =System.Drawing.SystemColors.ControlText;
@@ -1076,7 +1076,7 @@ namespace App2
 			this.iconLabel.BackColor  =System.Drawing.SystemColors.ControlLightLight;
 			resources.ApplyResources ( this.iconLabel, StringDecoder.StringEntry1352 () );
 			this.iconLabel.ForeColor  =System.Drawing.SystemColors.ControlText;
-			this.iconLabel.Image  =  ImageResources.GetBitmapThree ();
+			this.iconLabel.Image  =  ImageResources.GetIcon ();
 
 			this.iconLabel.Margin =  new System.Windows.Forms.Padding(0);
 			this.iconLabel.Name  =StringDecoder.StringEntry1352 ();

@@ -16,7 +16,7 @@ class MciInterop : App.DockContentBase
 	}
 	~MciInterop()
 	{
-		viewer.a();
+		viewer.Close();
 	}
 	protected override
 	void Dispose(bool disposing)
@@ -27,7 +27,7 @@ class MciInterop : App.DockContentBase
 		}
 		if(disposing)
 		{
-			viewer.a();
+			viewer.Close();
 		}
 		base.Dispose(disposing);
 	}
@@ -44,7 +44,7 @@ class MciInterop : App.DockContentBase
 		this.SuspendLayout();
 
 		this.viewer.Dock = System.Windows.Forms.DockStyle.Fill;
-		this.viewer.A(null);
+		this.viewer.Open(null);
 		this.viewer.Location = new System.Drawing.Point(0, 0);
 		this.viewer.Name = no.StringDecoder.Lx();
 		this.viewer.Size = new System.Drawing.Size(799, 516);

@@ -9,22 +9,22 @@ namespace IxvaLix {
         }
 
         /// <summary>已有登入紀錄</summary>
-        public static bool F() {
+        public static bool HasRecord() {
             return File.Exists(紀錄檔());
         }
 
         /// <summary>清除登入紀錄</summary>
-        public static void G() {
+        public static void Clear() {
             FileHelper.DeleteFile(紀錄檔());
         }
 
         /// <summary>記下目前登入者</summary>
-        public static void g() {
+        public static void Save() {
             FileHelper.WriteText(Globals.UserId, 紀錄檔(), "UTF-8", "");
         }
 
         /// <summary>紀錄中的登入者</summary>
-        public static string c() {
+        public static string ReadUser() {
             return FileHelper.ReadTextWithEncoding(紀錄檔(), "UTF-8", "");
         }
     }

@@ -53,8 +53,8 @@ namespace PellaNia.Tests
 			string file = Path.GetTempFileName();
 			File.WriteAllBytes(file, new byte[160000]);
 			ViewerPanel viewer = new ViewerPanel();
-			Assert.False(viewer.A(file + ".missing"));
-			Assert.True(viewer.A(file));
+			Assert.False(viewer.Open(file + ".missing"));
+			Assert.True(viewer.Open(file));
 			MciDevice device = viewer.device;
 			Assert.Equal("playing", device.Mode);
 			Assert.Equal(10000, device.Length);
@@ -66,7 +66,7 @@ namespace PellaNia.Tests
 			Assert.Equal("ms", device.TimeFormat);
 			device.Speed = 1500;
 			Assert.Equal(1500, device.Speed);
-			viewer.a();
+			viewer.Close();
 			Assert.Equal("not ready", device.Mode);
 			Assert.Equal(0, device.Speed);
 		}
