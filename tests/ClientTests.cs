@@ -70,6 +70,7 @@ namespace PellaNia.Tests
 			Session.ServerSettings = new ProfileSettings();
 			WFMain.s_版本 = "瘋狂程設:" + site;
 			WFMain main = new WFMain();
+			main.FormClosed += (s, e) => Session.StatusDisplay.Dispose();
 			main.Show();
 			Application.DoEvents();
 			return main;

@@ -25,6 +25,7 @@ namespace PellaNia.Tests
 			Assert.Equal("http://127.0.0.1:9", Session.GetActiveHost());
 			Assert.Equal("我是考生機：使用http://127.0.0.1:9", Session.StatusDisplay.statusMenuItem.Text);
 			Session.SetActiveHost("");
+			Session.StatusDisplay.Dispose();
 			Session.StatusDisplay = null;
 		}
 
