@@ -54,7 +54,7 @@ namespace App
 
     public class DockContentBase : DockContent
     {
-        public MainProgram.XNode session;
+        public MainProgram.XNode workspace;
         private System.ComponentModel.IContainer components = null;
         public DockContentBase()
         {
@@ -74,14 +74,14 @@ namespace App
         }
         public void OpenInBrowser(string art, string Name, string Title)
         {
-            string m1on = session.m_att[StringDecoder.StringEntry270()];
-            MainProgram.XNode v1 = session.GetNodeByKey(StringDecoder.StringEntry271());
-			string nOn = StringDecoder.StringEntry7();
-			if(v1!=null)
-				nOn =v1.p_value;
+            string extension = workspace.m_att[StringDecoder.StringEntry270()];
+            MainProgram.XNode contentNode = workspace.GetNodeByKey(StringDecoder.StringEntry271());
+			string content = StringDecoder.StringEntry7();
+			if(contentNode!=null)
+				content =contentNode.p_value;
 			
-			if(m1on!=StringDecoder.StringEntry7())
-			FileHelper.WriteText(nOn, art+StringDecoder.StringEntry19()+Name+m1on, StringDecoder.StringEntry7(), Title);
+			if(extension!=StringDecoder.StringEntry7())
+			FileHelper.WriteText(content, art+StringDecoder.StringEntry19()+Name+extension, StringDecoder.StringEntry7(), Title);
         }
         virtual public string ResolveText(string Name, string num)
         {

@@ -7,7 +7,7 @@ namespace App
 public
 class MciDevice
 {
-	private String class_name;
+	private String alias;
 
 	[DllImport("winmm.dll", EntryPoint="mciSendString")]
 	private
@@ -32,11 +32,11 @@ class MciDevice
 	{
 		get
 		{
-			return class_name;
+			return alias;
 		}
 		set
 		{
-			class_name = no.StringDecoder.StringEntry66()+value+no.StringDecoder.StringEntry66();
+			alias = no.StringDecoder.StringEntry66()+value+no.StringDecoder.StringEntry66();
 		}
 	}
 	public void SetWindow(IntPtr handle)
@@ -46,43 +46,43 @@ class MciDevice
 			return;
 		}
 		this.SendCommand(
-			no.StringDecoder.Dy()+class_name+no.StringDecoder.DZ()+handle.ToString()
+			no.StringDecoder.Dy()+alias+no.StringDecoder.DZ()+handle.ToString()
 		);
 	}
 	public void Play()
 	{
 		this.SendCommand(
-			no.StringDecoder.Dz()+class_name
+			no.StringDecoder.Dz()+alias
 		);
 	}
 	public void Stop()
 	{
 		this.SendCommand(
-			no.StringDecoder.dA()+class_name
+			no.StringDecoder.dA()+alias
 		);
 	}
 	public void Pause()
 	{
 		this.SendCommand(
-			no.StringDecoder.da()+class_name
+			no.StringDecoder.da()+alias
 		);
 	}
 	public void Resume()
 	{
 		this.SendCommand(
-			no.StringDecoder.dB()+class_name
+			no.StringDecoder.dB()+alias
 		);
 	}
 	public void Close()
 	{
 		this.SendCommand(
-			no.StringDecoder.db()+class_name
+			no.StringDecoder.db()+alias
 		);
 	}
 	public void PlayLoop()
 	{
 		this.SendCommand(
-			no.StringDecoder.Dz()+class_name+no.StringDecoder.dC()
+			no.StringDecoder.Dz()+alias+no.StringDecoder.dC()
 		);
 	}
 	public int Length
@@ -91,7 +91,7 @@ class MciDevice
 		{
 			StringBuilder result = new StringBuilder(512);
 			this.SendCommand(
-				no.StringDecoder.dc()+class_name+no.StringDecoder.dD(), result
+				no.StringDecoder.dc()+alias+no.StringDecoder.dD(), result
 			);
 			if(no.StringDecoder.StringEntry7() == result.ToString())
 			{
@@ -106,7 +106,7 @@ class MciDevice
 		{
 			StringBuilder result = new StringBuilder(512);
 			this.SendCommand(
-				no.StringDecoder.dc()+class_name+no.StringDecoder.dd(), result
+				no.StringDecoder.dc()+alias+no.StringDecoder.dd(), result
 			);
 			if(no.StringDecoder.StringEntry7() == result.ToString())
 			{
@@ -117,7 +117,7 @@ class MciDevice
 		set
 		{
 			this.SendCommand(
-				no.StringDecoder.dE()+class_name+no.StringDecoder.de()+value.ToString()
+				no.StringDecoder.dE()+alias+no.StringDecoder.de()+value.ToString()
 			);
 		}
 	}
@@ -127,14 +127,14 @@ class MciDevice
 		{
 			StringBuilder result = new StringBuilder(512);
 			this.SendCommand(
-				no.StringDecoder.dc()+class_name+no.StringDecoder.dF(), result
+				no.StringDecoder.dc()+alias+no.StringDecoder.dF(), result
 			);
 			return result.ToString();
 		}
 		set
 		{
 			this.SendCommand(
-				no.StringDecoder.df()+class_name+no.StringDecoder.StringEntry71()+value
+				no.StringDecoder.df()+alias+no.StringDecoder.StringEntry71()+value
 			);
 		}
 	}
@@ -144,7 +144,7 @@ class MciDevice
 		{
 			StringBuilder result = new StringBuilder(512);
 			this.SendCommand(
-				no.StringDecoder.dc()+class_name+no.StringDecoder.dG(), result
+				no.StringDecoder.dc()+alias+no.StringDecoder.dG(), result
 			);
 			if(no.StringDecoder.StringEntry7() == result.ToString())
 			{
@@ -155,7 +155,7 @@ class MciDevice
 		set
 		{
 			this.SendCommand(
-				no.StringDecoder.df()+class_name+no.StringDecoder.dg()+value.ToString()
+				no.StringDecoder.df()+alias+no.StringDecoder.dg()+value.ToString()
 			);
 		}
 	}
@@ -165,7 +165,7 @@ class MciDevice
 		{
 			StringBuilder result = new StringBuilder(512);
 			this.SendCommand(
-				no.StringDecoder.dc()+class_name+no.StringDecoder.dH(), result
+				no.StringDecoder.dc()+alias+no.StringDecoder.dH(), result
 			);
 			return result.ToString();
 		}

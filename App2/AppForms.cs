@@ -22,10 +22,10 @@ class AppForms : App.DockContentBase
 	public override
 	void OnLinkOpened(String tag, String text, String key)
 	{
-		String lang = session.m_att[no.StringDecoder.StringEntry270()];
+		String lang = workspace.m_att[no.StringDecoder.StringEntry270()];
 		if(lang != no.StringDecoder.StringEntry7())
 		{
-			App.FileHelper.WriteText(session.GetNodeByKey(no.StringDecoder.StringEntry271()).p_value, tag + no.StringDecoder.StringEntry19() + text + lang, no.StringDecoder.StringEntry7(), key);
+			App.FileHelper.WriteText(workspace.GetNodeByKey(no.StringDecoder.StringEntry271()).p_value, tag + no.StringDecoder.StringEntry19() + text + lang, no.StringDecoder.StringEntry7(), key);
 		}
 	}
 	protected override

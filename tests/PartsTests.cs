@@ -79,7 +79,7 @@ namespace PellaNia.Tests
 			Directory.CreateDirectory(dir);
 			MainProgram.XFG workspace = new MainProgram.XFG();
 			workspace.Parse("<:工作 副檔名=.cpp><:內容>int main(){}</></>", false);
-			App2.AppForms form = new App2.AppForms { session = workspace.GetNodeByKey("工作") };
+			App2.AppForms form = new App2.AppForms { workspace = workspace.GetNodeByKey("工作") };
 			form.OnLinkOpened(dir, "a", "");
 			form.OpenInBrowser(dir, "b", "");
 			Assert.Equal("int main(){}", File.ReadAllText(Path.Combine(dir, "a.cpp")));
