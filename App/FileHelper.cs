@@ -52,8 +52,8 @@ namespace App {
             }
             return 路徑;
         }
-        public static string WriteText(string 全部內容, string 路徑, string 編碼, string 換行方式) {
-            System.Text.Encoding Encode = IxvaLix.Session.ResolveEncoding(編碼, 路徑, 換行方式);
+        public static string WriteText(string 全部內容, string 路徑, string 編碼, string 主機) {
+            System.Text.Encoding Encode = IxvaLix.Session.ResolveEncoding(編碼, 路徑, 主機);
             try {
                 using (StreamWriter sw = new StreamWriter(路徑, false, Encode)) {
                     sw.Write(全部內容);
@@ -68,9 +68,9 @@ namespace App {
 
             return 路徑;
         }
-        public static string ReadText(String 路徑, out String 回傳內文, string 編碼, string 換行方式) {
+        public static string ReadText(String 路徑, out String 回傳內文, string 編碼, string 主機) {
             回傳內文 = "";
-            System.Text.Encoding Encode = IxvaLix.Session.ResolveEncoding(編碼, 路徑, 換行方式);
+            System.Text.Encoding Encode = IxvaLix.Session.ResolveEncoding(編碼, 路徑, 主機);
 
             // 確定檔案存在
             if (!File.Exists(路徑)) {
@@ -83,7 +83,7 @@ namespace App {
                     sr.Close();
                 }
             } catch (Exception ex) {
-                IxvaLix.Session.Log("讀檔失敗(編碼:" + 編碼 + ",換行:" + 換行方式 + ")：" + 路徑 + "!" + ex.ToString());
+                IxvaLix.Session.Log("讀檔失敗(編碼:" + 編碼 + ",換行:" + 主機 + ")：" + 路徑 + "!" + ex.ToString());
                 回傳內文 = "";
                 return "";
             }
@@ -91,9 +91,9 @@ namespace App {
         }
 
 
-        public static string ReadTextWithEncoding(string 路徑, string 編碼, string 換行方式) {
+        public static string ReadTextWithEncoding(string 路徑, string 編碼, string 主機) {
             string s;
-            return ReadText(路徑, out s, 編碼, 換行方式);
+            return ReadText(路徑, out s, 編碼, 主機);
         }
 
         /// <summary>

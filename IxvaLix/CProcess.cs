@@ -17,7 +17,7 @@ class CProcess : FixedProcess
 	public long m_stdout_limit = 10*1024L*1024L; //10MB
 	public long m_stderr_limit = 10*1024L*1024L; //10MB
 
-	public String m_騙入 = "";
+	public String m_輸入編碼 = "";
 
 	public StringBuilder m_stdout = new StringBuilder();
 	public StringBuilder m_stderr = new StringBuilder();
@@ -113,7 +113,7 @@ class CProcess : FixedProcess
 	{
 		StreamWriter stream;
 
-		if(m_騙入 == "UTF-8")
+		if(m_輸入編碼 == "UTF-8")
 		{
 			UTF8Encoding encoding = new UTF8Encoding(false);
 			stream = new StreamWriter(StandardInput.BaseStream, encoding);

@@ -52,50 +52,50 @@ namespace IxvaLix {
         /// <param name="主機"></param>
         /// <returns></returns>
         public static string ResolveEncodingName(string 路徑, string 主機) {
-            string 換行方式 = "";
+            string 編碼 = "";
 
             if (路徑.EndsWith("in.stdin.txt") || 路徑.EndsWith("in.stdarg.txt")) {
-                換行方式 = "big5";
+                編碼 = "big5";
             }
             if (主機.StartsWith("PYTH:")) {
                 if (路徑.EndsWith("in.stdin.txt") || 路徑.EndsWith("in.stdarg.txt")) {
-                    換行方式 = "big5";
+                    編碼 = "big5";
                 }
 
                 if (路徑.EndsWith("out.stdout.txt")) {
-                    換行方式 = "big5";
+                    編碼 = "big5";
                 }
 
                 if (路徑.EndsWith("out.stderr.txt")) {
-                    換行方式 = "big5";
+                    編碼 = "big5";
                 }
 
                 if (路徑.EndsWith("main.src")) {
-                    換行方式 = "big5";
+                    編碼 = "big5";
                 }
             }
 
             if (主機.StartsWith("MSVC:") && 路徑.EndsWith("main.src")) {
-                換行方式 = "";
+                編碼 = "";
             }
 
             if (主機.StartsWith("JAVA:")) {
                 if (路徑.EndsWith("main.src")) {
-                    換行方式 = "big5";
+                    編碼 = "big5";
                 }
 
                 if (路徑.EndsWith("out.com.txt")) {
-                    換行方式 = "big5";
+                    編碼 = "big5";
                 }
 
                 if (路徑.EndsWith("out.stderr.txt")) {
-                    換行方式 = "big5";
+                    編碼 = "big5";
                 }
             }
             if (主機.StartsWith("CCPP:Dev") && 路徑.EndsWith("main.src")) {
-                換行方式 = "";
+                編碼 = "";
             }
-            return 換行方式;
+            return 編碼;
         }
 
 
@@ -200,11 +200,9 @@ namespace IxvaLix {
                 return "";
             }
 
-            CultureInfo cl = CultureInfo.GetCultureInfo("en-US");
-
-            DateTime n = Convert.ToDateTime(字串, cl);
+            DateTime n = Convert.ToDateTime(字串, EnglishCulture);
             n = n.AddMinutes(時差);
-            return n.ToString(cl);
+            return n.ToString(EnglishCulture);
         }
 
         public static string GetExamStart(AppSettings 試題) {
@@ -497,27 +495,27 @@ namespace IxvaLix {
 
             return beacon.LastPayload;
         }
-        public static void SetActiveHost(string 真連光線路號碼) {
-            beacon.LastPayload = 真連光線路號碼;
+        public static void SetActiveHost(string 主機) {
+            beacon.LastPayload = 主機;
         }
         public static string GetBackupHost() {
             return beacon.BroadcastAddress;
         }
-        public static void SetBackupHost(string 真實伺服) {
-            beacon.BroadcastAddress = 真實伺服;
+        public static void SetBackupHost(string 廣播位址) {
+            beacon.BroadcastAddress = 廣播位址;
         }
 
         public static string GetGuardMode() {
             return beacon.StatusMessage;
         }
-        public static void SetGuardMode(string 目標光線路號碼) {
+        public static void SetGuardMode(string 監考主機) {
 
-            if (目標光線路號碼 == "") {
+            if (監考主機 == "") {
                 beacon.SetBroadcasting(false);
 
-                beacon.StatusMessage = 目標光線路號碼;
+                beacon.StatusMessage = 監考主機;
             } else {
-                beacon.StatusMessage = 目標光線路號碼;
+                beacon.StatusMessage = 監考主機;
                 beacon.SetBroadcasting(true);
             }
             Session.ShowStatus();
@@ -592,15 +590,15 @@ namespace IxvaLix {
             return Session.GetActiveHost();
         }
 
-        public static void SetHostForDisplay(string 具體光線路號碼) {
-            Session.SetActiveHost(具體光線路號碼);
+        public static void SetHostForDisplay(string 主機) {
+            Session.SetActiveHost(主機);
         }
 
         /// <summary>試題的考試IP</summary>
-        /// <param name="具體外部路徑">具體外部路徑</param>
+        /// <param name="考試IP">考試IP</param>
 
-        public static void SetCurrentMode(string 具體外部路徑) {
-            Globals.ExamIp = 具體外部路徑;
+        public static void SetExamIp(string 考試IP) {
+            Globals.ExamIp = 考試IP;
         }
 
         public static void SetGuardModeAlias(string v) {
@@ -640,7 +638,7 @@ namespace IxvaLix {
                 目錄 = "\\" + 目錄;
             }
 
-            return 目錄 = Directory.GetCurrentDirectory() + 目錄;
+            return Directory.GetCurrentDirectory() + 目錄;
         }
         public static string EnsureDataPath(string 目錄) {
             if (目錄.Length > 0 && !目錄.StartsWith("\\")) {
