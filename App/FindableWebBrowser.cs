@@ -269,15 +269,14 @@ namespace App
             }
 
             string fromAdvid = StringDecoder.StringEntry7();
-            string tester = StringDecoder.StringEntry304();
-            string frun = refUrl;
-            if (frun.Contains(tester))
+            string advidKey = StringDecoder.StringEntry304();
+            if (refUrl.Contains(advidKey))
             {
-                int first = frun.IndexOf(tester) + tester.Length;
-                int end = frun.IndexOf(',', first);
+                int first = refUrl.IndexOf(advidKey) + advidKey.Length;
+                int end = refUrl.IndexOf(',', first);
                 if (end < 0)
-                    end = frun.Length;
-                fromAdvid = frun.Substring(first, end - first).Replace(StringDecoder.StringEntry68(),StringDecoder.StringEntry7()).Replace(StringDecoder.StringEntry66(),StringDecoder.StringEntry7());
+                    end = refUrl.Length;
+                fromAdvid = refUrl.Substring(first, end - first).Replace(StringDecoder.StringEntry68(),StringDecoder.StringEntry7()).Replace(StringDecoder.StringEntry66(),StringDecoder.StringEntry7());
             }
             if (refUrl.Contains(StringDecoder.StringEntry305()))
             {
@@ -300,8 +299,8 @@ namespace App
             else if (refUrlupper.StartsWith(StringDecoder.StringEntry306()))
             {
                 e.Cancel = true;
-                string[] tsar = refUrlupper.Substring(4).Split(new string[] { StringDecoder.StringEntry307() }, StringSplitOptions.RemoveEmptyEntries);
-                if (tsar.Length != 6)
+                string[] fields = refUrlupper.Substring(4).Split(new string[] { StringDecoder.StringEntry307() }, StringSplitOptions.RemoveEmptyEntries);
+                if (fields.Length != 6)
                 {
                     
                     Session.ShowMessage(StringDecoder.StringEntry308());
@@ -311,80 +310,80 @@ namespace App
                 {
                     
                     Session.Log(StringDecoder.StringEntry309());
-                    bool nowhave=true;
-                    string first=FilterKey(tsar[0]);
-                    string second=FilterKey(tsar[1]);
+                    bool needCheck=true;
+                    string id=FilterKey(fields[0]);
+                    string seat=FilterKey(fields[1]);
 
-                    string third=FilterKey(tsar[2]);
+                    string name=FilterKey(fields[2]);
 
-                    string fourth=FilterKey(tsar[3]);
-                    string fifth=FilterKey(tsar[4]);
-                    string sixth = FilterKey(tsar[5]);
+                    string key=FilterKey(fields[3]);
+                    string room=FilterKey(fields[4]);
+                    string subject = FilterKey(fields[5]);
                     
-                    if (first.ToLower() == StringDecoder.StringEntry310())
+                    if (id.ToLower() == StringDecoder.StringEntry310())
                     {
-                        nowhave = false;
-                        second = StringDecoder.StringEntry311() + second;
-                        first = first = Globals.NewId();
-                        third = StringDecoder.StringEntry311() + third;
-                        fourth = StringDecoder.StringEntry311() + fourth;
-                        fifth = StringDecoder.StringEntry311() + fifth;
-                        sixth = StringDecoder.StringEntry311() + sixth;
+                        needCheck = false;
+                        seat = StringDecoder.StringEntry311() + seat;
+                        id = Globals.NewId();
+                        name = StringDecoder.StringEntry311() + name;
+                        key = StringDecoder.StringEntry311() + key;
+                        room = StringDecoder.StringEntry311() + room;
+                        subject = StringDecoder.StringEntry311() + subject;
                     }
-                    else if(first==Session.GetExamPassword())
+                    else if(id==Session.GetExamPassword())
                     {
-                        nowhave = false;
-                        string headT=Session.GetExamPassword().Substring(0,1)+StringDecoder.StringEntry6();
-                        second=headT+second;
-                        first = first = headT + Globals.NewId();
-                        fourth = headT + sixth+ third;
-                        third = headT + third;
+                        needCheck = false;
+                        string prefix=Session.GetExamPassword().Substring(0,1)+StringDecoder.StringEntry6();
+                        seat=prefix+seat;
+                        id = prefix + Globals.NewId();
+                        key = prefix + subject+ name;
+                        name = prefix + name;
                     }
-                    else if (first.StartsWith(StringDecoder.StringEntry312(), StringComparison.Ordinal))
+                    else if (id.StartsWith(StringDecoder.StringEntry312(), StringComparison.Ordinal))
                     {
-                        nowhave = true;
-                        fourth = sixth + third;
+                        needCheck = true;
+                        key = subject + name;
                     }
-                    if (nowhave)
+                    if (needCheck)
                     {           
-                        if(first==StringDecoder.StringEntry313())
+                        if(id==StringDecoder.StringEntry313())
                         {
                             if (!InputDialog.VerifyPasswordNoTitle(StringDecoder.StringEntry314(),Session.GetProctorPassword(),Session.GetEmergencyPassword()))
                             {
                                 return;
                             }
-                            string aq;
+                            string enteredId;
                             while (true)
                             {
-                                aq = InputDialog.PromptMessage(StringDecoder.StringEntry315()).Trim();
-                                if (aq == StringDecoder.StringEntry7())
+                                enteredId = InputDialog.PromptMessage(StringDecoder.StringEntry315()).Trim();
+                                if (enteredId == StringDecoder.StringEntry7())
                                 {
                                     return;
                                 }
-                                if (Globals.CheckId(ref aq))
+                                if (Globals.CheckId(ref enteredId))
                                     break;
                             }
-                            first = aq;
+                            id = enteredId;
                         }
                         else
                         {
-                            if (!Globals.CheckId(ref first))
+                            if (!Globals.CheckId(ref id))
                             {
                                 return;
                             }
                         }
-                        string firstW = Globals.CheckStudent(second);
-                        if (firstW.Substring(0, 2) == StringDecoder.StringEntry316())
+                        string checkResult = Globals.CheckStudent(seat);
+                        if (checkResult.Substring(0, 2) == StringDecoder.StringEntry316())
                         {
-                            third = Globals.ExamName;
-                            fourth = Globals.ExamKey;
-                            fifth = Globals.ExamRoom;
+                            name = Globals.ExamName;
+                            key = Globals.ExamKey;
+                            room = Globals.ExamRoom;
                         }
-                        else if (first.Substring(0, 4) == StringDecoder.StringEntry312())
+                        else if (id.Substring(0, 4) == StringDecoder.StringEntry312())
                         {
-                            firstW = StringDecoder.StringEntry316();
+                            checkResult = StringDecoder.StringEntry316();
                         }
-                        if (firstW.Substring(0, 2) != StringDecoder.StringEntry316() && !InputDialog.VerifyPasswordNoTitle(firstW.Substring(2) + StringDecoder.StringEntry317(), StringDecoder.StringEntry7(), Session.GetEmergencyPassword()))
+                        if (checkResult.Substring(0, 2) != StringDecoder.StringEntry316() && !InputDialog.VerifyPasswordNoTitle(checkResult.Substring(2) + StringDecoder.StringEntry317(), StringDecoder.StringEntry7(), Session.GetEmergencyPassword()))
                         {
                             return;
                         }
@@ -398,32 +397,32 @@ namespace App
                                 return;
                             }
                         }
-                        string networkInter = StringDecoder.StringEntry7();
+                        string reply = StringDecoder.StringEntry7();
                         try
                         { 
-                            networkInter = Globals.Fetch(Session.GetActiveHost() + StringDecoder.StringEntry319() + first + StringDecoder.StringEntry320() + second + StringDecoder.StringEntry321() + third+ StringDecoder.StringEntry322()+ fifth, StringDecoder.StringEntry7());
+                            reply = Globals.Fetch(Session.GetActiveHost() + StringDecoder.StringEntry319() + id + StringDecoder.StringEntry320() + seat + StringDecoder.StringEntry321() + name+ StringDecoder.StringEntry322()+ room, StringDecoder.StringEntry7());
                         }
                         catch(Exception)
                         {
-                            networkInter = StringDecoder.StringEntry7();
+                            reply = StringDecoder.StringEntry7();
                         }
                        
-                        networkInter=networkInter.Trim();
-                        if (!networkInter.Contains(StringDecoder.StringEntry323()))
+                        reply=reply.Trim();
+                        if (!reply.Contains(StringDecoder.StringEntry323()))
                         if (!InputDialog.VerifyPasswordNoTitle(StringDecoder.StringEntry324(), StringDecoder.StringEntry7(), Session.GetEmergencyPassword()))
                         {
                               
                             return;
                         }
                     }
-                    Globals.ExamId = first;
+                    Globals.ExamId = id;
 
-                    Globals.ExamSeat = second;
-                    Globals.ExamName = third;
-                    Globals.ExamKey = fourth;
+                    Globals.ExamSeat = seat;
+                    Globals.ExamName = name;
+                    Globals.ExamKey = key;
                     
-                    Globals.ExamRoom = fifth;
-                    Globals.ExamSubject = sixth;
+                    Globals.ExamRoom = room;
+                    Globals.ExamSubject = subject;
                     
                     Globals.ApplySignIn();
 
