@@ -749,10 +749,8 @@ namespace App2
 
 		private void HideAllWindows ()
 		{
-			foreach ( object item in DesktopManager.GetWindows ())
+			foreach ( CodingForm window in DesktopManager.GetWindows ())
 			{
-				CodingForm window =( CodingForm ) item;
-
 				window.Invoke ( new System.Windows.Forms.MethodInvoker ( () => window.Hide () ));
 			}
 		}
@@ -793,13 +791,11 @@ namespace App2
 
 
 
-			foreach ( object entry in DesktopManager.GetWindows ())
+			foreach ( CodingForm window in DesktopManager.GetWindows ())
 			{
 				// アプリケーションを登録する
 				try
 				{
-					CodingForm window =( CodingForm ) entry;
-
 					System.Windows.Forms.ToolStripMenuItem item =new System.Windows.Forms.ToolStripMenuItem ();
 
 					item.Tag  = window;
@@ -819,8 +815,6 @@ namespace App2
 
 				try
 				{
-					CodingForm window =( CodingForm ) entry;
-
 					System.Windows.Forms.ToolStripMenuItem item =new System.Windows.Forms.ToolStripMenuItem ();
 
 					item.Tag  = window;

@@ -461,7 +461,6 @@ namespace MainProgram
         static System.Text.Encoding BIG5 = System.Text.Encoding.GetEncoding("big5");
         public static int ArchivePack(string cmd, string afilepath = ".")
         {
-            String temp2 = Directory.GetCurrentDirectory();
             string progName = ".\\PellaNia.Archive.exe";
             using (Process open = new Process
             {
